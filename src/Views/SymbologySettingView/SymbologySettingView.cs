@@ -89,9 +89,9 @@ namespace LANNOLOR.Welrilio.Symbology.Views.SymbologySettingView
                 {
                     (_subControl as SymbologyLegendView).SymbologyProperty = symbol;
                 }
-                else if (_subControl is SymbologyCustomLabelsView)
+                else if (_subControl is CustomLabels)
                 {
-                    (_subControl as SymbologyCustomLabelsView).SymbologyProperty = symbol;
+                    (_subControl as CustomLabels).SymbologyProperty = symbol;
                 }
                 else if (_subControl is CustomLayerSettingView)
                 {
@@ -207,7 +207,7 @@ namespace LANNOLOR.Welrilio.Symbology.Views.SymbologySettingView
                 }
                 else if (basicSymbol is ICustomLabelCollection)
                 {
-                    var customlabel = new SymbologyCustomLabelsView();
+                    var customlabel = new CustomLabels();
                     customlabel.BackColor = System.Drawing.SystemColors.Control;
                     customlabel.Dock = System.Windows.Forms.DockStyle.Fill;
                     customlabel.Location = new System.Drawing.Point(0, 0);

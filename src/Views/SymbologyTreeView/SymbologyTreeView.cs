@@ -18,7 +18,6 @@ using Microsoft.Practices.ObjectBuilder;
 using LANNOLOR.Welrilio.Symbology.UserControls;
 using LANNOLOR.MapSuite.UserControls.Symbology;
 using LANNOLOR.MapSuite.UserControls.Symbology.Data.Interface;
-using LANNOLOR.Welrilio.Symbology.BackNode;
 using LANNOLOR.Welrilio.ProjectNodeData.SymbologyCommon;
 using ThinkGeo.MapSuite.Core;
 using LANNOLOR.LayoutIO.PFS;
