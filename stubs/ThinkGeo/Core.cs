@@ -156,32 +156,37 @@ namespace ThinkGeo.MapSuite.Core
 
         public static void CreateShapeFile(ShapeFileType shapeType, string pathFileName, IEnumerable<DbfColumn> databaseColumns, Encoding encoding, OverwriteMode overwriteMode)
         {
-            throw new NotImplementedException("ThinkGeo stand-in: shapefiles come with the export issue.");
+            throw _NotWritten();
         }
 
         public void Open()
         {
-            throw new NotImplementedException("ThinkGeo stand-in: shapefiles come with the export issue.");
+            throw _NotWritten();
         }
 
         public void BeginTransaction()
         {
-            throw new NotImplementedException("ThinkGeo stand-in: shapefiles come with the export issue.");
+            throw _NotWritten();
         }
 
         public void AddFeature(BaseShape shape, Dictionary<string, string> columnValues)
         {
-            throw new NotImplementedException("ThinkGeo stand-in: shapefiles come with the export issue.");
+            throw _NotWritten();
         }
 
         public void CommitTransaction()
         {
-            throw new NotImplementedException("ThinkGeo stand-in: shapefiles come with the export issue.");
+            throw _NotWritten();
         }
 
         public void Close()
         {
-            throw new NotImplementedException("ThinkGeo stand-in: shapefiles come with the export issue.");
+            throw _NotWritten();
+        }
+
+        private static Exception _NotWritten()
+        {
+            return new NotImplementedException("ThinkGeo stand-in: shapefiles come with the export issue.");
         }
     }
 }
