@@ -85,7 +85,7 @@ namespace LANNOLOR.Welrilio.Symbology
             // subtype throws an InvalidCastException here.
             var nodeRoot = new SymbologyCsRootNode(null, ((OpenOrNewProjectEventArgs) arg).OpenProjectFile);
             ((OpenOrNewProjectEventArgs)arg).RootBackNode.AddSubNode(nodeRoot);
-            ((OpenOrNewProjectEventArgs)arg).RootBackNode.AttachModuleRootNode(ProjectFileReaderEnum.ProjectLoaderV1, ModuleRootNodeModelType.RootSubNode, nodeRoot);
+            ((OpenOrNewProjectEventArgs)arg).RootBackNode.AttachModuleRootNode(ProjectFileReaderEnum.Symbology, ModuleRootNodeModelType.RootSubNode, nodeRoot);
         }
 
         /// <summary>

@@ -1,8 +1,10 @@
 // Stand-in for the Composite UI Application Block event broker (Microsoft.Practices.CompositeUI
-// .EventBroker) and its DataEventArgs: the attributes, scopes and the topic the module fires.
+// .EventBroker) and its DataEventArgs: the attributes, the scopes, and the topics that call their
+// subscribers when a publication is raised or a topic is fired.
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Reflection;
 
 namespace Microsoft.Practices.CompositeUI.EventBroker
 {
@@ -62,9 +64,11 @@ namespace Microsoft.Practices.CompositeUI.EventBroker
         public ReadOnlyCollection<Exception> Exceptions { get; private set; }
     }
 
-    /// <summary>One named topic of the WorkItem tree.</summary>
+    /// <summary>One named topic of the WorkItem tree and its subscribers.</summary>
     public class EventTopic
     {
+        private readonly List<Subscription> _subscriptions = new List<Subscription>();
+
         public EventTopic(string name)
         {
             Name = name;
@@ -72,10 +76,121 @@ namespace Microsoft.Practices.CompositeUI.EventBroker
 
         public string Name { get; private set; }
 
-        /// <summary>Calls the topic's subscribers. Not done yet: the start issue brings the broker.</summary>
+        /// <summary>
+        /// Calls each subscriber with (sender, e): Global reaches all of them, WorkItem only those
+        /// of the given WorkItem. Failures are thrown after all as one EventTopicException.
+        /// </summary>
         public void Fire(object sender, EventArgs e, WorkItem workItem, PublicationScope scope)
         {
-            throw new NotImplementedException("Composite UI stand-in: the event broker comes with the start issue.");
+            var failures = new List<Exception>();
+            foreach (var subscription in _subscriptions.ToArray())
+            {
+                if (scope == PublicationScope.WorkItem && subscription.WorkItem != workItem)
+                {
+                    continue;
+                }
+                try
+                {
+                    subscription.Method.Invoke(subscription.Subscriber, new[] { sender, e });
+                }
+                catch (TargetInvocationException ex)
+                {
+                    failures.Add(ex.InnerException);
+                }
+                catch (ArgumentException ex)
+                {
+                    failures.Add(ex);
+                }
+            }
+            if (failures.Count > 0)
+            {
+                throw new EventTopicException(Name, failures);
+            }
+        }
+
+        internal void AddSubscription(object subscriber, MethodInfo method, WorkItem workItem)
+        {
+            _subscriptions.Add(new Subscription { Subscriber = subscriber, Method = method, WorkItem = workItem });
+        }
+
+        internal void RemoveSubscriptions(object subscriber)
+        {
+            _subscriptions.RemoveAll(s => s.Subscriber == subscriber);
+        }
+
+        private class Subscription
+        {
+            public object Subscriber;
+            public MethodInfo Method;
+            public WorkItem WorkItem;
+        }
+    }
+
+    /// <summary>Raising a publication fires its topic from the publisher's WorkItem.</summary>
+    internal class Publication
+    {
+        public EventTopic Topic;
+        public WorkItem WorkItem;
+        public PublicationScope Scope;
+
+        public void Raise(object sender, EventArgs e)
+        {
+            Topic.Fire(sender, e, WorkItem, Scope);
+        }
+    }
+}
+
+namespace Microsoft.Practices.CompositeUI
+{
+    using Microsoft.Practices.CompositeUI.EventBroker;
+
+    /// <summary>Event topics by name; a topic is made the first time it is asked for.</summary>
+    public class EventTopicCollection
+    {
+        private readonly Dictionary<string, EventTopic> _topics = new Dictionary<string, EventTopic>();
+
+        public EventTopic this[string name]
+        {
+            get
+            {
+                EventTopic topic;
+                if (!_topics.TryGetValue(name, out topic))
+                {
+                    topic = new EventTopic(name);
+                    _topics.Add(name, topic);
+                }
+                return topic;
+            }
+        }
+
+        /// <summary>
+        /// Registers the item's [EventSubscription] methods and hooks its [EventPublication] events
+        /// in the WorkItem; returns what undoes both.
+        /// </summary>
+        internal Action Wire(object item, WorkItem workItem)
+        {
+            Action unwire = null;
+            foreach (var method in item.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance))
+            {
+                foreach (EventSubscriptionAttribute attribute in method.GetCustomAttributes(typeof(EventSubscriptionAttribute), true))
+                {
+                    var topic = this[attribute.Topic];
+                    topic.AddSubscription(item, method, workItem);
+                    unwire += () => topic.RemoveSubscriptions(item);
+                }
+            }
+            foreach (var eventInfo in item.GetType().GetEvents(BindingFlags.Public | BindingFlags.Instance))
+            {
+                foreach (EventPublicationAttribute attribute in eventInfo.GetCustomAttributes(typeof(EventPublicationAttribute), true))
+                {
+                    var publication = new Publication { Topic = this[attribute.Topic], WorkItem = workItem, Scope = attribute.Scope };
+                    var handler = Delegate.CreateDelegate(eventInfo.EventHandlerType, publication, typeof(Publication).GetMethod("Raise"));
+                    eventInfo.AddEventHandler(item, handler);
+                    var hookedEvent = eventInfo;
+                    unwire += () => hookedEvent.RemoveEventHandler(item, handler);
+                }
+            }
+            return unwire ?? (() => { });
         }
     }
 }

@@ -1,10 +1,14 @@
-// Stand-in for the Composite UI Application Block WorkItem (Microsoft.Practices.CompositeUI):
-// the container of services, items, smart parts, child WorkItems, workspaces and event topics.
-// Lookups are real; building objects is not done yet: the start issue brings it.
+// Stand-in for the Composite UI Application Block WorkItem (Microsoft.Practices.CompositeUI) and
+// its object builder: the container of services, items, smart parts, child WorkItems, workspaces
+// and event topics, which builds the objects it holds, injects their dependencies and wires their
+// event subscriptions and publications.
 using System;
 using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
 using Microsoft.Practices.CompositeUI.EventBroker;
 using Microsoft.Practices.CompositeUI.SmartParts;
+using Microsoft.Practices.ObjectBuilder;
 
 namespace Microsoft.Practices.CompositeUI
 {
@@ -47,29 +51,53 @@ namespace Microsoft.Practices.CompositeUI
             get { return RootWorkItem._eventTopics; }
         }
 
-        internal static Exception NotBuilt()
+        /// <summary>Called once the WorkItem has its parent.</summary>
+        protected internal virtual void OnBuiltUp()
         {
-            return new NotImplementedException("Composite UI stand-in: building objects comes with the start issue.");
         }
-    }
 
-    /// <summary>Event topics by name; a topic is made the first time it is asked for.</summary>
-    public class EventTopicCollection
-    {
-        private readonly Dictionary<string, EventTopic> _topics = new Dictionary<string, EventTopic>();
-
-        public EventTopic this[string name]
+        /// <summary>
+        /// Builds an object in this WorkItem: the [InjectionConstructor] constructor with its
+        /// dependencies, else the public parameterless one; then <see cref="BuildUp"/>.
+        /// </summary>
+        internal object BuildNew(Type type)
         {
-            get
+            var constructor = type.GetConstructors().FirstOrDefault(c => c.IsDefined(typeof(InjectionConstructorAttribute), false))
+                ?? type.GetConstructor(Type.EmptyTypes);
+            if (constructor == null)
             {
-                EventTopic topic;
-                if (!_topics.TryGetValue(name, out topic))
-                {
-                    topic = new EventTopic(name);
-                    _topics.Add(name, topic);
-                }
-                return topic;
+                throw new InvalidOperationException("No constructor to build " + type.FullName);
             }
+            var item = constructor.Invoke(constructor.GetParameters().Select(p => _GetDependency(p.ParameterType)).ToArray());
+            BuildUp(item);
+            return item;
+        }
+
+        /// <summary>
+        /// Injects an object's [ServiceDependency] and [CreateNew] properties, registers its
+        /// [EventSubscription] methods and hooks its [EventPublication] events; it is then one of
+        /// this WorkItem's items.
+        /// </summary>
+        internal void BuildUp(object item)
+        {
+            foreach (var property in item.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance))
+            {
+                if (property.IsDefined(typeof(ServiceDependencyAttribute), true))
+                {
+                    property.SetValue(item, _GetDependency(property.PropertyType), null);
+                }
+                else if (property.IsDefined(typeof(CreateNewAttribute), true))
+                {
+                    property.SetValue(item, BuildNew(property.PropertyType), null);
+                }
+            }
+            Items.Hold(item, EventTopics.Wire(item, this));
+        }
+
+        /// <summary>This WorkItem for a WorkItem, else the service, looked up through the parents.</summary>
+        private object _GetDependency(Type type)
+        {
+            return type == typeof(WorkItem) ? this : Services.Get(type, true);
         }
     }
 
@@ -89,9 +117,12 @@ namespace Microsoft.Practices.CompositeUI
             _services[typeof(TService)] = service;
         }
 
+        /// <summary>Builds a TService in this WorkItem and registers it as TRegisterAs.</summary>
         public TService AddNew<TService, TRegisterAs>() where TService : TRegisterAs
         {
-            throw WorkItem.NotBuilt();
+            var service = (TService)_owner.BuildNew(typeof(TService));
+            _services[typeof(TRegisterAs)] = service;
+            return service;
         }
 
         public TService Get<TService>()
@@ -102,40 +133,66 @@ namespace Microsoft.Practices.CompositeUI
         /// <summary>Null when missing, unless ensureExists asks for an error.</summary>
         public TService Get<TService>(bool ensureExists)
         {
+            return (TService)Get(typeof(TService), ensureExists);
+        }
+
+        internal object Get(Type type, bool ensureExists)
+        {
             for (var workItem = _owner; workItem != null; workItem = workItem.Parent)
             {
                 object service;
-                if (workItem.Services._services.TryGetValue(typeof(TService), out service))
+                if (workItem.Services._services.TryGetValue(type, out service))
                 {
-                    return (TService)service;
+                    return service;
                 }
             }
             if (ensureExists)
             {
-                throw new InvalidOperationException("Missing service " + typeof(TService).FullName);
+                throw new InvalidOperationException("Missing service " + type.FullName);
             }
-            return default(TService);
+            return null;
         }
     }
 
-    /// <summary>The objects a WorkItem holds.</summary>
+    /// <summary>The objects a WorkItem holds, each built up and wired while it is held.</summary>
     public class ManagedObjectCollection
     {
         private readonly WorkItem _owner;
+        private readonly Dictionary<object, Action> _unwire = new Dictionary<object, Action>();
 
         internal ManagedObjectCollection(WorkItem owner)
         {
             _owner = owner;
         }
 
+        /// <summary>Builds up and wires an object; one already held is left as it is.</summary>
         public void Add(object item)
         {
-            throw WorkItem.NotBuilt();
+            if (!_unwire.ContainsKey(item))
+            {
+                _owner.BuildUp(item);
+            }
         }
 
+        public TItem AddNew<TItem>()
+        {
+            return (TItem)_owner.BuildNew(typeof(TItem));
+        }
+
+        /// <summary>Unwires an object's subscriptions and publications.</summary>
         public void Remove(object item)
         {
-            throw WorkItem.NotBuilt();
+            Action unwire;
+            if (_unwire.TryGetValue(item, out unwire))
+            {
+                _unwire.Remove(item);
+                unwire();
+            }
+        }
+
+        internal void Hold(object item, Action unwire)
+        {
+            _unwire[item] = unwire;
         }
     }
 
@@ -150,9 +207,12 @@ namespace Microsoft.Practices.CompositeUI
             _owner = owner;
         }
 
+        /// <summary>Builds a smart part in this WorkItem and keeps it under the id.</summary>
         public TSmartPart AddNew<TSmartPart>(string id)
         {
-            throw WorkItem.NotBuilt();
+            var smartPart = (TSmartPart)_owner.BuildNew(typeof(TSmartPart));
+            _smartParts[id] = smartPart;
+            return smartPart;
         }
 
         /// <summary>Null when no smart part has the id.</summary>
@@ -178,7 +238,10 @@ namespace Microsoft.Practices.CompositeUI
 
         public TWorkItem AddNew<TWorkItem>() where TWorkItem : WorkItem, new()
         {
-            throw WorkItem.NotBuilt();
+            var workItem = new TWorkItem();
+            workItem.Parent = _owner;
+            workItem.OnBuiltUp();
+            return workItem;
         }
     }
 
@@ -212,6 +275,18 @@ namespace Microsoft.Practices.CompositeUI
                     }
                 }
                 return null;
+            }
+        }
+
+        /// <summary>Closes the smart part in every workspace of this WorkItem and its parents that shows it.</summary>
+        internal void Close(object smartPart)
+        {
+            for (var workItem = _owner; workItem != null; workItem = workItem.Parent)
+            {
+                foreach (var workspace in workItem.Workspaces._workspaces.Values.Where(w => w.SmartParts.Contains(smartPart)))
+                {
+                    workspace.Close(smartPart);
+                }
             }
         }
     }

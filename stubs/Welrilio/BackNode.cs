@@ -1,6 +1,6 @@
 // Stand-in for the host's back node tree (LANNOLOR.Welrilio.Infrastructure.Interface.Interface and
 // LANNOLOR.Welrilio.SharedComponents.BackNode): the nodes that hold a project's data and its
-// section names in the project file.
+// section names in the project file, and the project root that holds the modules' roots.
 using System;
 using System.Collections.Generic;
 using LANNOLOR.Welrilio.Infrastructure.Interface;
@@ -193,6 +193,29 @@ namespace LANNOLOR.Welrilio.SharedComponents.BackNode
                 }
             }
             return -1;
+        }
+    }
+
+    /// <summary>The root of the whole project: it holds the modules' roots, each kept by its reader.</summary>
+    public class ProjectRootBackNode : BackNodeBase, IProjectRootBackNode
+    {
+        private readonly Dictionary<ProjectFileReaderEnum, IBackNode> _moduleRootNodes = new Dictionary<ProjectFileReaderEnum, IBackNode>();
+
+        public ProjectRootBackNode()
+            : base(null)
+        {
+        }
+
+        public void AttachModuleRootNode(ProjectFileReaderEnum reader, ModuleRootNodeModelType modelType, IBackNode moduleRootNode)
+        {
+            _moduleRootNodes[reader] = moduleRootNode;
+        }
+
+        /// <summary>Null when no module root is attached under the reader.</summary>
+        public IModuleRootBackNode GetModuleActiveRootBackNode(ProjectFileReaderEnum reader)
+        {
+            IBackNode moduleRootNode;
+            return _moduleRootNodes.TryGetValue(reader, out moduleRootNode) ? moduleRootNode as IModuleRootBackNode : null;
         }
     }
 

@@ -30,7 +30,13 @@ namespace LANNOLOR.Welrilio.Infrastructure.Interface
     /// <summary>A WorkItem that creates its controller in itself.</summary>
     public class ControlledWorkItem<TController> : WorkItem where TController : WorkItemController
     {
-        public TController Controller { get; internal set; }
+        public TController Controller { get; private set; }
+
+        /// <summary>Builds the controller in this WorkItem once it hangs under its parent.</summary>
+        protected internal override void OnBuiltUp()
+        {
+            Controller = Items.AddNew<TController>();
+        }
     }
 
     /// <summary>Base of the presenters of the module's views.</summary>
@@ -47,14 +53,19 @@ namespace LANNOLOR.Welrilio.Infrastructure.Interface
 
         public abstract void OnCloseView();
 
-        /// <summary>Closes the view in the workspace that shows it. Not done yet: the start issue brings it.</summary>
+        /// <summary>Closes the view in the workspace that shows it.</summary>
         protected void CloseView()
         {
-            throw new NotImplementedException("Host stand-in: closing views comes with the start issue.");
+            WorkItem.Workspaces.Close(View);
         }
 
+        /// <summary>The presenter leaves its WorkItem: its subscriptions end with its view.</summary>
         public virtual void Dispose()
         {
+            if (WorkItem != null)
+            {
+                WorkItem.Items.Remove(this);
+            }
         }
     }
 
@@ -72,7 +83,6 @@ namespace LANNOLOR.Welrilio.Infrastructure.Interface
     /// <summary>Which reader of the project file a module root belongs to.</summary>
     public enum ProjectFileReaderEnum
     {
-        ProjectLoaderV1,
         Symbology
     }
 

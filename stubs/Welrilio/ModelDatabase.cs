@@ -1,0 +1,199 @@
+// Stand-in for the host's model database (LANNOLOR.Welrilio.DataModule): the network tables the
+// module reads, over a System.Data.DataSet read from an XML file with inline schema (a sample is
+// stubs/Data/ModelDatabase.xml). Column facts (EumItemName, IsDomain, IsUserDefined, IsDerived)
+// are column extended properties; a "Geometry" column holds each row's WKT and is no field; the
+// DataSet's "MapProjection" property is the project's projection, which the stand-in for the
+// setup data accessor (LANNOLOR.Welrilio.Navigator) serves. Tables and their columns work; rows, distinct values, domains and geometries are plain until
+// the symbology editing issue.
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using LANNOLOR.Welrilio.DataModule.Interface.Services;
+using LANNOLOR.Welrilio.Navigator.Interface.Services;
+using LANNOLOR.Welrilio.ProjectNodeData.Interface;
+using LANNOLOR.Welrilio.ProjectNodeData.SetupCommon;
+
+namespace LANNOLOR.Welrilio.DataModule
+{
+    /// <summary>The model database's tables, read from a DataSet XML file.</summary>
+    public class DataTableContainer : IDataTableContainer
+    {
+        private readonly DataSet _dataSet = new DataSet();
+
+        public DataTableContainer(string fileName)
+        {
+            _dataSet.ReadXml(fileName, XmlReadMode.ReadSchema);
+        }
+
+        /// <summary>Null when the database has no such table.</summary>
+        public IMUTable this[string tableName]
+        {
+            get { return _dataSet.Tables.Contains(tableName) ? new MUTable(_dataSet.Tables[tableName]) : null; }
+        }
+
+        /// <summary>The projection WKT; null when the database has none.</summary>
+        public string MapProjection
+        {
+            get { return _dataSet.ExtendedProperties["MapProjection"] as string; }
+        }
+
+        public IMUTable GetCSTable(string tableName)
+        {
+            return this[tableName];
+        }
+
+        public Dictionary<int, string> GetDomain(string tableName, string fieldName, string condition)
+        {
+            throw new NotImplementedException("Host stand-in: domains come with the symbology editing issue.");
+        }
+
+        public IDataSource DataSource
+        {
+            get { throw new NotImplementedException("Host stand-in: geometries come with the symbology editing issue."); }
+        }
+    }
+
+    /// <summary>The project's setup: its coordinate system is the model database's projection.</summary>
+    public class SetupDataAccessor : ISetupDataAccessor
+    {
+        private readonly DataTableContainer _database;
+
+        public SetupDataAccessor(DataTableContainer database)
+        {
+            _database = database;
+        }
+
+        /// <summary>"CoorSys" gives the coordinate system; other ids null.</summary>
+        public IProjectData GetBackNodeData(string backNodeId)
+        {
+            return backNodeId == "CoorSys" ? new ProjectCoordinateSystemData { MapProjection = GetMapProjectionString() } : null;
+        }
+
+        public string GetMapProjectionString()
+        {
+            return _database.MapProjection;
+        }
+    }
+
+    /// <summary>One table of the model database.</summary>
+    public class MUTable : IMUTable
+    {
+        private readonly DataTable _table;
+
+        public MUTable(DataTable table)
+        {
+            _table = table;
+        }
+
+        public string TableName
+        {
+            get { return _table.TableName; }
+        }
+
+        /// <summary>Every column but the geometry.</summary>
+        public IColumnDefinitions Columns
+        {
+            get { return new ColumnDefinitions(_table.Columns.Cast<DataColumn>().Where(c => c.ColumnName != "Geometry").ToList()); }
+        }
+
+        public IRowData GetRow(string muid)
+        {
+            throw new NotImplementedException("Host stand-in: rows come with the symbology editing issue.");
+        }
+
+        public List<string> GetDistinctStrings(string field, bool sorted)
+        {
+            throw new NotImplementedException("Host stand-in: distinct values come with the symbology editing issue.");
+        }
+
+        public List<double?> GetDistinctDoubles(string field, bool sorted)
+        {
+            throw new NotImplementedException("Host stand-in: distinct values come with the symbology editing issue.");
+        }
+
+        public List<int?> GetDistinctInts(string field, bool sorted)
+        {
+            throw new NotImplementedException("Host stand-in: distinct values come with the symbology editing issue.");
+        }
+    }
+
+    /// <summary>A table's columns.</summary>
+    public class ColumnDefinitions : IColumnDefinitions
+    {
+        private readonly List<DataColumn> _columns;
+
+        public ColumnDefinitions(List<DataColumn> columns)
+        {
+            _columns = columns;
+        }
+
+        public int Count
+        {
+            get { return _columns.Count; }
+        }
+
+        public IColumnDefinition this[int index]
+        {
+            get { return new ColumnDefinition(_columns[index]); }
+        }
+    }
+
+    /// <summary>One column: its name, type and the facts kept in its extended properties.</summary>
+    public class ColumnDefinition : IColumnDefinition
+    {
+        private static readonly Dictionary<Type, DbType> _dbTypes = new Dictionary<Type, DbType>
+        {
+            { typeof(string), DbType.String },
+            { typeof(double), DbType.Double },
+            { typeof(float), DbType.Single },
+            { typeof(int), DbType.Int32 },
+            { typeof(short), DbType.Int16 },
+            { typeof(long), DbType.Int64 },
+            { typeof(bool), DbType.Boolean },
+            { typeof(DateTime), DbType.DateTime }
+        };
+
+        private readonly DataColumn _column;
+
+        public ColumnDefinition(DataColumn column)
+        {
+            _column = column;
+        }
+
+        public string Field
+        {
+            get { return _column.ColumnName; }
+        }
+
+        public DbType DbType
+        {
+            get { return _dbTypes[_column.DataType]; }
+        }
+
+        public string EumItemName
+        {
+            get { return _column.ExtendedProperties["EumItemName"] as string; }
+        }
+
+        public bool IsDomain
+        {
+            get { return _IsSet("IsDomain"); }
+        }
+
+        public bool IsUserDefined
+        {
+            get { return _IsSet("IsUserDefined"); }
+        }
+
+        public bool IsDerived
+        {
+            get { return _IsSet("IsDerived"); }
+        }
+
+        private bool _IsSet(string fact)
+        {
+            return "true".Equals(_column.ExtendedProperties[fact] as string, StringComparison.OrdinalIgnoreCase);
+        }
+    }
+}

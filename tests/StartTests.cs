@@ -1,0 +1,113 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using LANNOLOR.MapSuite.UserControls.Symbology;
+using LANNOLOR.Welrilio.ProjectNodeData.Interface;
+using LANNOLOR.Welrilio.Symbology.Interface.Interface;
+using LANNOLOR.Welrilio.Symbology.Interface.Services;
+using LANNOLOR.Welrilio.Symbology.UserControls;
+using LANNOLOR.Welrilio.Symbology.Views.SymbologySettingView;
+using LANNOLOR.Welrilio.Symbology.Views.SymbologyTreeView;
+using Microsoft.Practices.CompositeUI.EventBroker;
+using Microsoft.Practices.CompositeUI.Utility;
+using Symbology.Example;
+using Xunit;
+
+namespace Symbology.Tests
+{
+    /// <summary>
+    /// J1-J3: the module loaded, a new project shown and a layer selected, as the example host
+    /// does it.
+    /// </summary>
+    public class StartTests
+    {
+        [Fact]
+        public void LoadRegistersTheDataAccessorAndShowsTheTree()
+        {
+            var host = new Host(null, false);
+
+            Assert.NotNull(host.RootWorkItem.Services.Get<ISymbologyDataAccessor>());
+            Assert.IsType<SymbologyTreeView>(Assert.Single(host.Form.LeftTabWorkspace.SmartParts));
+            Assert.Equal("Layers and symbols", host.Form.LeftTabWorkspace.TabPages[0].Text);
+        }
+
+        [Fact]
+        public void NewProjectFillsTheTreeTheDataAccessorAndTheMap()
+        {
+            var host = new Host(null, false);
+            var listener = new StylesListener();
+            host.RootWorkItem.Items.Add(listener);
+
+            host.NewProject();
+
+            var tree = _Tree(host);
+            Assert.Equal(15, tree.Nodes.Count);
+            Assert.True(tree.Nodes[1].Checked);
+            Assert.False(tree.Nodes[14].Checked);
+            var accessor = host.RootWorkItem.Services.Get<ISymbologyDataAccessor>();
+            var nodesData = accessor.GetBackNodeData("NodesLayer");
+            Assert.Same(((ISymbologyBackNode)tree.Nodes[1].Tag).BackNodeProjectData, nodesData);
+            Assert.Equal(accessor.GetAllBackNodeData(), listener.Styles);
+        }
+
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void ClickOnALayerOpensItsSettings(bool singleEditor)
+        {
+            var host = new Host(null, singleEditor);
+            host.NewProject();
+
+            _LeftClick(host, "Nodes");
+
+            var content = host.Form.ShellMdiContentWorkspace;
+            var view = Assert.IsType<SymbologySettingView>(Assert.Single(singleEditor ? host.Form.SingleEditorsWorkspace.SmartParts : content.SmartParts));
+            if (singleEditor)
+            {
+                Assert.Same(host.Form.SingleEditorsWorkspace, Assert.Single(content.SmartParts));
+                Assert.Equal("Symbology settings", content.TabPages[0].Text);
+            }
+            Assert.Equal("Nodes", view.Controls.Find("labelNodeTitle", true).Single().Text);
+            Assert.IsType<SymbolSettingView>(view.Controls.Find("symbolSettingView", true).Single());
+        }
+
+        [Fact]
+        public void ClickOnAGroupWithoutViewOpensNothing()
+        {
+            var host = new Host(null, false);
+            host.NewProject();
+
+            _LeftClick(host, "Boundary Conditions");
+
+            Assert.Empty(host.Form.ShellMdiContentWorkspace.SmartParts);
+        }
+
+        /// <summary>Collects the styles the module announces for a project.</summary>
+        public class StylesListener
+        {
+            public Dictionary<string, IProjectData> Styles { get; private set; }
+
+            [EventSubscription("topic://Symbology/ProjectSymbologyUpdated", ThreadOption.UserInterface)]
+            public void OnProjectSymbologyUpdated(object sender, DataEventArgs<Dictionary<string, IProjectData>> e)
+            {
+                Styles = e.Data;
+            }
+        }
+
+        private static BackNodeTreeView _Tree(Host host)
+        {
+            return (BackNodeTreeView)((Control)host.Form.LeftTabWorkspace.SmartParts[0]).Controls.Find("backNodeTreeViewSymbology", true).Single();
+        }
+
+        /// <summary>A user's left click on the node's label, through the tree view's own handler.</summary>
+        private static void _LeftClick(Host host, string title)
+        {
+            var tree = _Tree(host);
+            var node = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == title);
+            var handler = typeof(SymbologyTreeView).GetMethod("backNodeTreeViewSymbology_NodeMouseClick", BindingFlags.NonPublic | BindingFlags.Instance);
+            var label = node.Bounds;
+            handler.Invoke(host.Form.LeftTabWorkspace.SmartParts[0], new object[] { tree, new TreeNodeMouseClickEventArgs(node, MouseButtons.Left, 1, label.X + label.Width / 2, label.Y + label.Height / 2) });
+        }
+    }
+}
