@@ -53,7 +53,7 @@ namespace Symbology.Example
 
         public ShellForm Form { get; } = new ShellForm();
 
-        public MapViewStandIn Map { get; private set; }
+        public MapViewStandIn Map { get; }
 
         /// <summary>The open project's root; null while no project is open.</summary>
         public ProjectRootBackNode ProjectRoot { get; private set; }

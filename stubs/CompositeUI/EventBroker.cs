@@ -186,8 +186,7 @@ namespace Microsoft.Practices.CompositeUI
                     var publication = new Publication { Topic = this[attribute.Topic], WorkItem = workItem, Scope = attribute.Scope };
                     var handler = Delegate.CreateDelegate(eventInfo.EventHandlerType, publication, typeof(Publication).GetMethod("Raise"));
                     eventInfo.AddEventHandler(item, handler);
-                    var hookedEvent = eventInfo;
-                    unwire += () => hookedEvent.RemoveEventHandler(item, handler);
+                    unwire += () => eventInfo.RemoveEventHandler(item, handler);
                 }
             }
             return unwire ?? (() => { });

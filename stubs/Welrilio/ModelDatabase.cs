@@ -3,8 +3,8 @@
 // stubs/Data/ModelDatabase.xml). Column facts (EumItemName, IsDomain, IsUserDefined, IsDerived)
 // are column extended properties; a "Geometry" column holds each row's WKT and is no field; the
 // DataSet's "MapProjection" property is the project's projection, which the stand-in for the
-// setup data accessor (LANNOLOR.Welrilio.Navigator) serves. Tables and their columns work; rows, distinct values, domains and geometries are plain until
-// the symbology editing issue.
+// setup data accessor (LANNOLOR.Welrilio.Navigator) serves. Tables and their columns work; rows,
+// distinct values, domains and geometries are plain until the symbology editing issue.
 using System;
 using System.Collections.Generic;
 using System.Data;
