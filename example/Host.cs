@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Windows.Forms;
 using LANNOLOR.Welrilio.DataModule;
 using LANNOLOR.Welrilio.DataModule.Interface.Services;
 using LANNOLOR.Welrilio.Infrastructure.Interface;
@@ -8,6 +9,7 @@ using LANNOLOR.Welrilio.MapView.Interface.Services;
 using LANNOLOR.Welrilio.Navigator.Interface.Services;
 using LANNOLOR.Welrilio.ProjectLoaderPFS.Interface.Service;
 using LANNOLOR.Welrilio.SharedComponents.BackNode;
+using LANNOLOR.Welrilio.Symbology.Interface.Services;
 using LANNOLOR.Welrilio.SysCommonModule.Interface.Services;
 using Microsoft.Practices.CompositeUI;
 using Microsoft.Practices.CompositeUI.EventBroker;
@@ -43,6 +45,7 @@ namespace Symbology.Example
             RootWorkItem.Workspaces.Add(Form.SingleEditorsWorkspace, "SingleEditorsWorkspace");
 
             RootWorkItem.Items.AddNew<LANNOLOR.Welrilio.Symbology.Module>().Load();
+            Form.AddMenuItem("Map", "Add shapefile layer...", _AddShapeFileLayer);
         }
 
         #endregion Constructors
@@ -84,6 +87,23 @@ namespace Symbology.Example
         }
 
         #endregion Project events
+
+        /// <summary>
+        /// Map > Add shapefile layer..., as the map module does it: the file's .prj when it has
+        /// one, else the project's projection.
+        /// </summary>
+        private void _AddShapeFileLayer(object sender, EventArgs e)
+        {
+            using (var dialog = new OpenFileDialog { Filter = "Shapefiles (*.shp)|*.shp" })
+            {
+                if (ProjectRoot != null && dialog.ShowDialog(Form) == DialogResult.OK)
+                {
+                    bool useProjFile = File.Exists(Path.ChangeExtension(dialog.FileName, ".prj"));
+                    string projection = RootWorkItem.Services.Get<ISetupDataAccessor>().GetMapProjectionString();
+                    RootWorkItem.Services.Get<ISymbologyDataAccessor>().AddShapeFileLayer(dialog.FileName, useProjFile, projection);
+                }
+            }
+        }
 
         private void _Fire(string topic, EventArgs args)
         {

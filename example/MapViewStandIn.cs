@@ -2,6 +2,7 @@
 // it receives.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using LANNOLOR.Welrilio.MapView.Interface.Services;
 using LANNOLOR.Welrilio.ProjectNodeData.Interface;
 using Microsoft.Practices.CompositeUI.EventBroker;
@@ -12,6 +13,23 @@ namespace Symbology.Example
     /// <summary>The map view as the module sees it: its layers and its selection.</summary>
     public class MapViewStandIn : IMapViewLayers, IMapViewAccessor
     {
+        private static readonly Dictionary<string, string> _tableNames = new Dictionary<string, string>
+        {
+            { "NodesLayer", "msm_Node" },
+            { "CatchmentsLayer", "msm_Catchment" },
+            { "LinksLayer", "msm_Link" },
+            { "CatchConnsLayer", "msm_CatchCon" },
+            { "LoadPointsLayer", "msm_LoadPoint" },
+            { "LoadPointsConnLayer", "msm_LoadPointConnection" },
+            { "StationsLayer", "m_Station" },
+            { "StationsConnLayer", "m_StationCon" },
+            { "PumpsLayer", "msm_Pump" },
+            { "WeirsLayer", "msm_Weir" },
+            { "ValvesLayer", "msm_Valve" },
+            { "OrificesLayer", "msm_Orifice" },
+            { "CurbInletLayer", "msm_CurbInlet" }
+        };
+
         private readonly Action<string> _log;
 
         public MapViewStandIn(Action<string> log)
@@ -31,9 +49,11 @@ namespace Symbology.Example
             _log("Map: PanTo " + mapLayerName);
         }
 
+        /// <summary>The model database table of a network layer; null for any other layer.</summary>
         public string GetDbTableNameByLayerName(string mapLayerName)
         {
-            throw new NotImplementedException("Map stand-in: layer tables come with the layer list issue.");
+            string tableName;
+            return _tableNames.TryGetValue(mapLayerName, out tableName) ? tableName : null;
         }
 
         #endregion IMapViewLayers Members
@@ -53,6 +73,24 @@ namespace Symbology.Example
         public void OnProjectSymbologyUpdated(object sender, DataEventArgs<Dictionary<string, IProjectData>> e)
         {
             _log("Map: topic://Symbology/ProjectSymbologyUpdated " + string.Join(", ", e.Data.Keys));
+        }
+
+        [EventSubscription("topic://Symbology/SymbologySettingModified", ThreadOption.UserInterface)]
+        public void OnSymbologySettingModified(object sender, DataEventArgs<Dictionary<string, IProjectData>> e)
+        {
+            _log("Map: topic://Symbology/SymbologySettingModified " + string.Join(", ", e.Data.Keys));
+        }
+
+        [EventSubscription("topic://SymbologyViewModule/SymbologyLayerOrderChangedEvent", ThreadOption.UserInterface)]
+        public void OnSymbologyLayerOrderChanged(object sender, DataEventArgs<List<KeyValuePair<string, List<string>>>> e)
+        {
+            _log("Map: topic://SymbologyViewModule/SymbologyLayerOrderChangedEvent " + string.Join(", ", e.Data.Select(layer => layer.Key)));
+        }
+
+        [EventSubscription("topic://SymbologyViewModule/SymbologyRemoveLayerEvent", ThreadOption.UserInterface)]
+        public void OnSymbologyRemoveLayer(object sender, DataEventArgs<Dictionary<string, IProjectData>> e)
+        {
+            _log("Map: topic://SymbologyViewModule/SymbologyRemoveLayerEvent " + string.Join(", ", e.Data.Keys));
         }
 
         #endregion Subscribers

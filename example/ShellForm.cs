@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 using LANNOLOR.Welrilio.SysCommonModule.Interface.Services;
 
@@ -13,7 +14,9 @@ namespace Symbology.Example
     {
         private const string _Title = "Symbology example";
 
-        private readonly TextBox _logBox = new TextBox { Dock = DockStyle.Fill, Multiline = true, ReadOnly = true, ScrollBars = ScrollBars.Vertical };
+        private readonly MenuStrip _menuStrip = new MenuStrip();
+
+        private readonly TextBox _logBox = new TextBox { Name = "logBox", Dock = DockStyle.Fill, Multiline = true, ReadOnly = true, ScrollBars = ScrollBars.Vertical };
 
         public ShellForm()
         {
@@ -26,6 +29,8 @@ namespace Symbology.Example
             mainSplit.Panel1.Controls.Add(LeftTabWorkspace);
             mainSplit.Panel2.Controls.Add(contentSplit);
             Controls.Add(mainSplit);
+            Controls.Add(_menuStrip);
+            MainMenuStrip = _menuStrip;
             mainSplit.SplitterDistance = 300;
             contentSplit.SplitterDistance = 480;
             LeftTabWorkspace.Dock = DockStyle.Fill;
@@ -42,6 +47,18 @@ namespace Symbology.Example
         public TabWorkspace SingleEditorsWorkspace { get; } = new TabWorkspace();
 
         #endregion Workspaces
+
+        /// <summary>Adds a command to a top-level menu, which is made on first use.</summary>
+        public void AddMenuItem(string menuText, string itemText, EventHandler click)
+        {
+            var menu = _menuStrip.Items.Cast<ToolStripMenuItem>().FirstOrDefault(item => item.Text == menuText);
+            if (menu == null)
+            {
+                menu = new ToolStripMenuItem(menuText);
+                _menuStrip.Items.Add(menu);
+            }
+            menu.DropDownItems.Add(itemText, null, click);
+        }
 
         /// <summary>Writes one line to standard output and to the log box.</summary>
         public void Log(string line)

@@ -41,7 +41,7 @@ namespace Symbology.Tests
 
             host.NewProject();
 
-            var tree = _Tree(host);
+            var tree = HostUi.Tree(host);
             Assert.Equal(15, tree.Nodes.Count);
             Assert.True(tree.Nodes[1].Checked);
             Assert.False(tree.Nodes[14].Checked);
@@ -59,7 +59,7 @@ namespace Symbology.Tests
             var host = new Host(null, singleEditor);
             host.NewProject();
 
-            _LeftClick(host, "Nodes");
+            HostUi.LeftClick(host, "Nodes");
 
             var content = host.Form.ShellMdiContentWorkspace;
             var view = Assert.IsType<SymbologySettingView>(Assert.Single(singleEditor ? host.Form.SingleEditorsWorkspace.SmartParts : content.SmartParts));
@@ -78,7 +78,7 @@ namespace Symbology.Tests
             var host = new Host(null, false);
             host.NewProject();
 
-            _LeftClick(host, "Boundary Conditions");
+            HostUi.LeftClick(host, "Boundary Conditions");
 
             Assert.Empty(host.Form.ShellMdiContentWorkspace.SmartParts);
         }
@@ -93,21 +93,6 @@ namespace Symbology.Tests
             {
                 Styles = e.Data;
             }
-        }
-
-        private static BackNodeTreeView _Tree(Host host)
-        {
-            return (BackNodeTreeView)((Control)host.Form.LeftTabWorkspace.SmartParts[0]).Controls.Find("backNodeTreeViewSymbology", true).Single();
-        }
-
-        /// <summary>A user's left click on the node's label, through the tree view's own handler.</summary>
-        private static void _LeftClick(Host host, string title)
-        {
-            var tree = _Tree(host);
-            var node = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == title);
-            var handler = typeof(SymbologyTreeView).GetMethod("backNodeTreeViewSymbology_NodeMouseClick", BindingFlags.NonPublic | BindingFlags.Instance);
-            var label = node.Bounds;
-            handler.Invoke(host.Form.LeftTabWorkspace.SmartParts[0], new object[] { tree, new TreeNodeMouseClickEventArgs(node, MouseButtons.Left, 1, label.X + label.Width / 2, label.Y + label.Height / 2) });
         }
     }
 }

@@ -86,7 +86,7 @@ namespace LANNOLOR.Welrilio.Symbology.Services
                     {
                         var subLayerCount = layer.GetSubNodeCount();
                         List<string> subLayerList = new List<string>();
-                        // A layer with no sub-layers lists its own NodeSectionName as its single
+                        // A layer with no sub-layers lists its own MapLayerName as its single
                         // entry, so every list returned holds at least one name.
                         if (subLayerCount > 0)
                         {
@@ -97,9 +97,9 @@ namespace LANNOLOR.Welrilio.Symbology.Services
                             }
                         }
                         else
-                            subLayerList.Add(layer.NodeSectionName);
+                            subLayerList.Add(layer.MapLayerName);
                         // Example: a root with layers A (sub-layers A1, A2) and B (none) yields
-                        // [(A, [A1, A2]), (B, [B's section name])], in the order of the sub-nodes.
+                        // [(A, [A1, A2]), (B, [B])], in the order of the sub-nodes.
                         result.Add(new KeyValuePair<string, List<string>>(layer.MapLayerName, subLayerList));
                     }
                 }

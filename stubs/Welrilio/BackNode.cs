@@ -2,10 +2,12 @@
 // LANNOLOR.Welrilio.SharedComponents.BackNode): the nodes that hold a project's data and its
 // section names in the project file, and the project root that holds the modules' roots.
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using LANNOLOR.Welrilio.Infrastructure.Interface;
 using LANNOLOR.Welrilio.Infrastructure.Interface.Interface;
 using LANNOLOR.Welrilio.ProjectNodeData.Interface;
+using Microsoft.Practices.CompositeUI.EventBroker;
 
 namespace LANNOLOR.Welrilio.Infrastructure.Interface.Interface
 {
@@ -227,10 +229,73 @@ namespace LANNOLOR.Welrilio.SharedComponents.BackNode
         {
         }
 
-        /// <summary>Changes the children. Not done yet: the layer list issue brings it.</summary>
+        /// <summary>Tells the trees which children changed and how.</summary>
+        [EventPublication("topic://TreeView/BackNodeSubNodeChangedEvent", PublicationScope.Global)]
+        public event EventHandler<SubNodeChangedEventArgs> SubNodeChanged;
+
+        /// <summary>
+        /// Changes the children: inserts the node(s) of extInfo[0] at index, or removes or moves
+        /// the child at index (SelfDefinedPlace: to the place extInfo[0] had), then publishes it.
+        /// </summary>
         public void UpdateListBackNode(int index, ListNodeChangedAction action, object[] extInfo)
         {
-            throw new NotImplementedException("Host stand-in: list changes come with the layer list issue.");
+            var changedSubNodes = new List<IBackNode>();
+            switch (action)
+            {
+                case ListNodeChangedAction.Add:
+                case ListNodeChangedAction.InsertNode:
+                case ListNodeChangedAction.UpdateAll:
+                case ListNodeChangedAction.UpdateOne:
+                    var nodes = extInfo[0] as IEnumerable ?? new[] { extInfo[0] };
+                    foreach (IBackNode node in nodes)
+                    {
+                        PreAddSubNode(node);
+                        Children.Insert(index + changedSubNodes.Count, node);
+                        changedSubNodes.Add(node);
+                    }
+                    action = ListNodeChangedAction.Add;
+                    break;
+                case ListNodeChangedAction.Remove:
+                case ListNodeChangedAction.RemoveAt:
+                    changedSubNodes.Add(Children[index]);
+                    Children.RemoveAt(index);
+                    PostRemoveSubNode(changedSubNodes[0]);
+                    action = ListNodeChangedAction.Remove;
+                    break;
+                case ListNodeChangedAction.TopTop:
+                    changedSubNodes.Add(_Move(index, 0));
+                    break;
+                case ListNodeChangedAction.DownBottom:
+                    changedSubNodes.Add(_Move(index, Children.Count - 1));
+                    break;
+                case ListNodeChangedAction.Up:
+                case ListNodeChangedAction.MoveUp:
+                    changedSubNodes.Add(_Move(index, Math.Max(index - 1, 0)));
+                    action = ListNodeChangedAction.Up;
+                    break;
+                case ListNodeChangedAction.Down:
+                case ListNodeChangedAction.MoveDown:
+                    changedSubNodes.Add(_Move(index, Math.Min(index + 1, Children.Count - 1)));
+                    action = ListNodeChangedAction.Down;
+                    break;
+                case ListNodeChangedAction.SelfDefinedPlace:
+                    changedSubNodes.Add(_Move(index, Children.IndexOf((IBackNode)extInfo[0])));
+                    break;
+                default:
+                    return;
+            }
+            if (SubNodeChanged != null)
+            {
+                SubNodeChanged(this, new SubNodeChangedEventArgs { ChangedSubNodes = changedSubNodes, Action = action, ActionIndex = index, OtherInfo = extInfo });
+            }
+        }
+
+        private IBackNode _Move(int from, int to)
+        {
+            var node = Children[from];
+            Children.RemoveAt(from);
+            Children.Insert(to, node);
+            return node;
         }
     }
 }

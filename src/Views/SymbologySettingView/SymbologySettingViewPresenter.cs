@@ -448,9 +448,9 @@ namespace LANNOLOR.Welrilio.Symbology.Views.SymbologySettingView {
 
         [EventSubscription("topic://SymbologyViewModule/SymbologyRemoveLayerEvent", ThreadOption.UserInterface)]
         public void OnSymbologyRemoveLayerEvent(object sender, DataEventArgs<Dictionary<string, IProjectData>> args) {
-            // This matches on NodeSectionName, while the modified-style dictionary is keyed by
-            // MapLayerName. Closing the view here does not remove that layer's pending entry.
-            if (ViewBackNode != null && args.Data.ContainsKey(ViewBackNode.NodeSectionName)) {
+            // The removed layers are keyed by MapLayerName. Closing the view here does not remove
+            // that layer's pending entry.
+            if (ViewBackNode != null && args.Data.ContainsKey(ViewBackNode.MapLayerName)) {
                 CloseView();
             }
         }

@@ -148,9 +148,10 @@ namespace LANNOLOR.Welrilio.Symbology.Views.SymbologyTreeView
                 return;
             switch (action)
             {
+                case ListNodeChangedAction.Add:
                 case ListNodeChangedAction.UpdateAll:
                 case ListNodeChangedAction.UpdateOne:
-                    // UpdateAll and UpdateOne share this branch: new nodes are passed in
+                    // Add, UpdateAll and UpdateOne share this branch: new nodes are passed in
                     // extInfo[0], either as a list of nodes or as a single node. With an empty
                     // extInfo nothing is applied, but the project is still marked modified below.
                     if (selectedBackNode is IListBackNode && extInfo.Length > 0)
@@ -237,6 +238,7 @@ namespace LANNOLOR.Welrilio.Symbology.Views.SymbologyTreeView
                         }
                     }
                     break;
+                case ListNodeChangedAction.Remove:
                 case ListNodeChangedAction.RemoveAt:
                     if (selectedBackNode.ParentNode is IListBackNode)
                     {
@@ -255,6 +257,9 @@ namespace LANNOLOR.Welrilio.Symbology.Views.SymbologyTreeView
                     }
                     break;
                 case ListNodeChangedAction.Move:
+                case ListNodeChangedAction.TopTop:
+                case ListNodeChangedAction.DownBottom:
+                case ListNodeChangedAction.SelfDefinedPlace:
                 case ListNodeChangedAction.MoveUp:
                 case ListNodeChangedAction.MoveDown:
                 case ListNodeChangedAction.AddAt:

@@ -1,0 +1,94 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using LANNOLOR.Welrilio.Symbology.Interface.Interface;
+using LANNOLOR.Welrilio.Symbology.UserControls;
+using LANNOLOR.Welrilio.Symbology.Views.SymbologyTreeView;
+using Symbology.Example;
+
+namespace Symbology.Tests
+{
+    /// <summary>What a user does in the example host's window, through the views' own handlers.</summary>
+    internal static class HostUi
+    {
+        public static SymbologyTreeView TreeView(Host host)
+        {
+            return (SymbologyTreeView)host.Form.LeftTabWorkspace.SmartParts[0];
+        }
+
+        public static BackNodeTreeView Tree(Host host)
+        {
+            return (BackNodeTreeView)TreeView(host).Controls.Find("backNodeTreeViewSymbology", true).Single();
+        }
+
+        public static TreeNode Node(Host host, string title)
+        {
+            return Tree(host).Nodes.Cast<TreeNode>().Single(n => n.Text == title);
+        }
+
+        /// <summary>Calls one of the tree view's private event handlers.</summary>
+        public static void Handle(Host host, string handler, params object[] args)
+        {
+            typeof(SymbologyTreeView).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(TreeView(host), args);
+        }
+
+        /// <summary>A left click on the node's label.</summary>
+        public static void LeftClick(Host host, string title)
+        {
+            var node = Node(host, title);
+            var label = node.Bounds;
+            Handle(host, "backNodeTreeViewSymbology_NodeMouseClick", Tree(host), new TreeNodeMouseClickEventArgs(node, MouseButtons.Left, 1, label.X + label.Width / 2, label.Y + label.Height / 2));
+        }
+
+        /// <summary>Selects the node, then clicks the context menu item whose handler is named.</summary>
+        public static void ContextMenu(Host host, ISymbologyBackNode node, string handler)
+        {
+            Tree(host).SelectedBackNode = node;
+            Handle(host, handler, null, EventArgs.Empty);
+        }
+
+        /// <summary>Answers the next modal window of the given type name, as a user would, once it is shown.</summary>
+        public static void Answer(string formTypeName, Action<Form> answer)
+        {
+            var timer = new Timer { Interval = 50 };
+            timer.Tick += (sender, e) =>
+            {
+                var form = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == formTypeName && f.Visible);
+                if (form != null)
+                {
+                    timer.Dispose();
+                    answer(form);
+                }
+            };
+            timer.Start();
+        }
+
+        /// <summary>Clicks the button whose text holds the given text.</summary>
+        public static void Click(Form form, string buttonText)
+        {
+            _Buttons(form).First(b => b.Text.Replace("&", "").Contains(buttonText)).PerformClick();
+        }
+
+        public static string Log(Host host)
+        {
+            return host.Form.Controls.Find("logBox", true).Single().Text;
+        }
+
+        private static IEnumerable<Button> _Buttons(Control control)
+        {
+            foreach (Control child in control.Controls)
+            {
+                if (child is Button)
+                {
+                    yield return (Button)child;
+                }
+                foreach (var button in _Buttons(child))
+                {
+                    yield return button;
+                }
+            }
+        }
+    }
+}
