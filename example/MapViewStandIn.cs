@@ -81,6 +81,12 @@ namespace Symbology.Example
             _log("Map: topic://Symbology/SymbologySettingModified " + string.Join(", ", e.Data.Keys));
         }
 
+        [EventSubscription("topic://Symbology/RefreshPalatteClassifyValue", ThreadOption.UserInterface)]
+        public void OnRefreshPalatteClassifyValue(object sender, DataEventArgs<Dictionary<string, IProjectData>> e)
+        {
+            _log("Map: topic://Symbology/RefreshPalatteClassifyValue " + string.Join(", ", e.Data.Keys));
+        }
+
         [EventSubscription("topic://SymbologyViewModule/SymbologyLayerOrderChangedEvent", ThreadOption.UserInterface)]
         public void OnSymbologyLayerOrderChanged(object sender, DataEventArgs<List<KeyValuePair<string, List<string>>>> e)
         {

@@ -71,9 +71,20 @@ namespace Symbology.Tests
             _Buttons(form).First(b => b.Text.Replace("&", "").Contains(buttonText)).PerformClick();
         }
 
+        /// <summary>The one control of the window with the name.</summary>
+        public static T Find<T>(Host host, string name) where T : Control
+        {
+            return (T)host.Form.Controls.Find(name, true).Single();
+        }
+
         public static string Log(Host host)
         {
-            return host.Form.Controls.Find("logBox", true).Single().Text;
+            return Find<TextBox>(host, "logBox").Text;
+        }
+
+        public static string LastLogLine(Host host)
+        {
+            return Log(host).TrimEnd().Split('\n').Last().TrimEnd('\r');
         }
 
         private static IEnumerable<Button> _Buttons(Control control)

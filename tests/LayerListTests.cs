@@ -54,7 +54,7 @@ namespace Symbology.Tests
                 Assert.Equal(added.Item2, HostUi.Tree(_host).Nodes.Cast<TreeNode>().Last().Text);
                 var data = Accessor.GetBackNodeData(node.MapLayerName);
                 Assert.Equal(added.Item2, data is IImageLayerSymbology ? ((IImageLayerSymbology)data).FileName : ((IFeatureFileLayerSymbology)data).FileName);
-                Assert.EndsWith("SymbologySettingModified " + node.MapLayerName, _LastLogLine());
+                Assert.EndsWith("SymbologySettingModified " + node.MapLayerName, HostUi.LastLogLine(_host));
             }
             Assert.Equal(17, Root.GetSubNodeCount());
         }
@@ -80,7 +80,7 @@ namespace Symbology.Tests
             Assert.Null(Accessor.GetBackNodeData(node.MapLayerName));
             Assert.Empty(_host.Form.ShellMdiContentWorkspace.SmartParts);
             Assert.Contains("Map: ClearNonDbSelection " + node.MapLayerName, HostUi.Log(_host));
-            Assert.EndsWith("SymbologyRemoveLayerEvent " + node.MapLayerName, _LastLogLine());
+            Assert.EndsWith("SymbologyRemoveLayerEvent " + node.MapLayerName, HostUi.LastLogLine(_host));
         }
 
         [Fact]
@@ -159,11 +159,6 @@ namespace Symbology.Tests
             return (ISymbologyBackNode)Root.GetSubNode(Root.GetSubNodeCount() - 1);
         }
 
-        private string _LastLogLine()
-        {
-            return HostUi.Log(_host).TrimEnd().Split('\n').Last().TrimEnd('\r');
-        }
-
         /// <summary>The layer is at the index in the root and the tree, whose orders agree, and the map got that order.</summary>
         private void _AssertOrder(ISymbologyBackNode layer, int index)
         {
@@ -171,7 +166,7 @@ namespace Symbology.Tests
             Assert.Equal(Enumerable.Range(0, Root.GetSubNodeCount()).Select(Root.GetSubNode), treeOrder);
             Assert.Same(layer, Root.GetSubNode(index));
             var names = Enumerable.Range(0, 15).Select(i => ((ISymbologyBackNode)Root.GetSubNode(i)).MapLayerName);
-            Assert.EndsWith("SymbologyLayerOrderChangedEvent " + string.Join(", ", names), _LastLogLine());
+            Assert.EndsWith("SymbologyLayerOrderChangedEvent " + string.Join(", ", names), HostUi.LastLogLine(_host));
         }
     }
 }

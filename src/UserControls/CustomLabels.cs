@@ -23,6 +23,7 @@ namespace LANNOLOR.Welrilio.Symbology.UserControls
         public CustomLabels()
         {
             InitializeComponent();
+            bindingSourceCustomLabels.CurrentChanged += (sender, e) => _SetControlData();
         }
 
         #endregion
@@ -264,6 +265,27 @@ namespace LANNOLOR.Welrilio.Symbology.UserControls
 
         private void buttonSelectShape_Click(object sender, EventArgs e)
         {
+            OpenFileDialog dialog = new OpenFileDialog();
+            dialog.Filter = "Images|*.bmp;*.gif;*.jpg;*.jpeg;*.png";
+            if (DialogResult.OK == dialog.ShowDialog())
+            {
+                Image symbol = Image.FromFile(dialog.FileName);
+                pictureBoxSymbol.Image = symbol;
+                _ChangeCurrentLabel(label => label.symbol = symbol);
+            }
+        }
+
+        /// <summary>
+        /// Writes a change to the current label through ControlChanged; with no current label
+        /// nothing is written.
+        /// </summary>
+        private void _ChangeCurrentLabel(Action<CustomLabel> change)
+        {
+            CustomLabel currentLabel = _GetCurrentCustomLabel();
+            if (null != currentLabel)
+            {
+                ControlChanged(() => change(currentLabel));
+            }
         }
 
         private void textBoxHeight_TextChanged(object sender, EventArgs e)
@@ -286,8 +308,8 @@ namespace LANNOLOR.Welrilio.Symbology.UserControls
             switch(type)
             {
                 case CustomLabelType.Shape:
-                    panelShape.Enabled = false;
-                    panelText.Enabled = true;
+                    panelShape.Enabled = true;
+                    panelText.Enabled = false;
                     break;
                 case CustomLabelType.Text:
                     panelShape.Enabled = false;
@@ -300,22 +322,34 @@ namespace LANNOLOR.Welrilio.Symbology.UserControls
         {
             if(radioButtonTypeText.Checked)
             {
+                _EnableControlByType(CustomLabelType.Text);
+                _ChangeCurrentLabel(label => label.Type = CustomLabelType.Text);
             }
         }
 
         private void radioButtonTypeShape_CheckedChanged(object sender, EventArgs e)
         {
-
+            if (radioButtonTypeShape.Checked)
+            {
+                _EnableControlByType(CustomLabelType.Shape);
+                _ChangeCurrentLabel(label => label.Type = CustomLabelType.Shape);
+            }
         }
 
         private void radioButtonMap_CheckedChanged(object sender, EventArgs e)
         {
-
+            if (radioButtonMap.Checked)
+            {
+                _ChangeCurrentLabel(label => label.Coordinate = CustomLabelCoordinate.Map);
+            }
         }
 
         private void radioButtonScreen_CheckedChanged(object sender, EventArgs e)
         {
-
+            if (radioButtonScreen.Checked)
+            {
+                _ChangeCurrentLabel(label => label.Coordinate = CustomLabelCoordinate.Screen);
+            }
         }
         #endregion
 

@@ -1,7 +1,5 @@
 // Stand-in for the maker's symbology control library (LANNOLOR.MapSuite.UserControls.Symbology):
-// the editor base class, the editors the settings view hosts and the Add layer dialog.
-// SymbologyUIControlBase and the Add layer dialog work; the editors are plain until the symbology
-// editing issue: they keep the data they are given and show no editor yet.
+// the editor base class and the Add layer dialog (the editors are in Editors.cs).
 using System;
 using System.ComponentModel;
 using System.Drawing;
@@ -71,6 +69,13 @@ namespace LANNOLOR.MapSuite.UserControls.Symbology
             return _symbologyProperty;
         }
 
+        /// <summary>Adds a row of a caption (none when null) and a control to an editor's table.</summary>
+        protected static void AddRow(TableLayoutPanel table, string caption, Control control)
+        {
+            table.Controls.Add(new Label { Text = caption ?? string.Empty, AutoSize = true, Anchor = AnchorStyles.Left });
+            table.Controls.Add(control);
+        }
+
         /// <summary>
         /// Runs a user's change and tells the listeners; the controls being filled from the data
         /// is no user's change, so it does neither.
@@ -87,40 +92,6 @@ namespace LANNOLOR.MapSuite.UserControls.Symbology
                 SymbologyPropertyChanged(this, new PropertyChangedEventArgs(propertyName));
             }
         }
-    }
-
-    /// <summary>The editor of a network layer's symbology. Plain until the symbology editing issue.</summary>
-    public class SymbolSettingView : SymbologyUIControlBase
-    {
-        public SymbolSettingView(bool enableApply)
-        {
-        }
-
-        public event EventHandler ApplyButtonClick;
-
-        public void EnableSymbolControl(BasicSymbolControlFlags flags, bool enable)
-        {
-        }
-    }
-
-    /// <summary>The editor of a file, image, raster or background layer. Plain until the symbology editing issue.</summary>
-    public class CustomLayerSettingView : SymbologyUIControlBase
-    {
-        public CustomLayerSettingView(bool enableApplyButton)
-        {
-        }
-
-        public event EventHandler ApplyButtonClick;
-
-        protected virtual SymbologyUIControlBase CreateCustomSymbologyUIControl(ISymbologyUIControlData symbology)
-        {
-            return null;
-        }
-    }
-
-    /// <summary>The legend editor. Plain until the symbology editing issue.</summary>
-    public class SymbologyLegendView : SymbologyUIControlBase
-    {
     }
 
     /// <summary>The kinds of layer the Add layer dialog offers.</summary>
@@ -231,6 +202,9 @@ namespace LANNOLOR.MapSuite.UserControls.Symbology
         {
             [Browsable(false)]
             public string FileName { get; set; }
+
+            [Browsable(false)]
+            public bool Visible { get; set; } = true;
         }
 
         private class FeatureFileLayerSetting : LayerSetting, IFeatureFileLayerSymbology

@@ -103,21 +103,32 @@ namespace LANNOLOR.MapSuite.UserControls.Symbology.Data.Interface
     /// <summary>The data an editor shows.</summary>
     public interface ISymbologyUIControlData
     {
+        /// <summary>Whether the layer is drawn.</summary>
+        bool Visible { get; set; }
     }
 
     public interface ISymbologyBasicOptionScope
     {
         SymbologyOption SymbologyType { get; set; }
+
+        bool ShowSymbol { get; set; }
     }
 
     public interface ISymbologyLabel
     {
         Dictionary<string, string> AllLabelFieldsDescription { get; set; }
+
+        bool LabelVisible { get; set; }
+
+        string LabelField { get; set; }
     }
 
     /// <summary>The symbols of a classified layer and where its fields and values come from.</summary>
     public interface ISymbologyCategorySettings
     {
+        /// <summary>The field whose values are the classes.</summary>
+        string SymbolField { get; set; }
+
         List<ISymbologyCategorySetting> SpecifiedSymbols { get; set; }
 
         Func<string, FieldValueType> GetFieldValueTypeFromName { get; set; }
@@ -133,6 +144,16 @@ namespace LANNOLOR.MapSuite.UserControls.Symbology.Data.Interface
         ISymbologyFeatureStyle SymbolFeature { get; set; }
 
         string Description { get; set; }
+    }
+
+    /// <summary>One class of a classified layer: its symbology type, style and description.</summary>
+    public class SymbologyCategorySetting : ISymbologyCategorySetting
+    {
+        public SymbologyOption SymbolType { get; set; }
+
+        public ISymbologyFeatureStyle SymbolFeature { get; set; }
+
+        public string Description { get; set; }
     }
 
     /// <summary>A field's value type and its values with their descriptions.</summary>
@@ -364,6 +385,8 @@ namespace LANNOLOR.MapSuite.UserControls.Symbology.Data.Interface
 
     public interface ILegendCollection : ISymbologyUIControlData
     {
+        /// <summary>The legend's entries, each with a Name.</summary>
+        System.Collections.IList Legends { get; }
     }
 
     public interface ICustomLabelCollection : ICollection<CustomLabel>, ISymbologyUIControlData

@@ -2,12 +2,18 @@
 // (LANNOLOR.Generic.MikeZero.MzChart), map projections (LANNOLOR.Projections) and the layout
 // file reader (LANNOLOR.LayoutIO.PFS), whose namespace the tree view imports without using it.
 using System;
+using System.ComponentModel;
+using System.Drawing;
 
 namespace LANNOLOR.Generic.MikeZero.MzChart
 {
-    /// <summary>The colours a result raster is drawn with.</summary>
+    /// <summary>The colours a result raster is drawn with: a ramp from the lowest to the highest value.</summary>
+    [TypeConverter(typeof(ExpandableObjectConverter))]
     public class MzPalette
     {
+        public Color LowColor { get; set; } = Color.Blue;
+
+        public Color HighColor { get; set; } = Color.Red;
     }
 }
 

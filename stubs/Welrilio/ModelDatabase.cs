@@ -3,8 +3,8 @@
 // stubs/Data/ModelDatabase.xml). Column facts (EumItemName, IsDomain, IsUserDefined, IsDerived)
 // are column extended properties; a "Geometry" column holds each row's WKT and is no field; the
 // DataSet's "MapProjection" property is the project's projection, which the stand-in for the
-// setup data accessor (LANNOLOR.Welrilio.Navigator) serves. Tables and their columns work; rows,
-// distinct values, domains and geometries are plain until the symbology editing issue.
+// setup data accessor (LANNOLOR.Welrilio.Navigator) serves; the "m_Domain" table holds the
+// domains' codes and descriptions. Rows and geometries are plain until the export issue.
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -43,14 +43,20 @@ namespace LANNOLOR.Welrilio.DataModule
             return this[tableName];
         }
 
+        /// <summary>
+        /// The codes and descriptions the "m_Domain" table holds for the field, among the rows
+        /// the condition (a DataTable filter expression; null for all) selects.
+        /// </summary>
         public Dictionary<int, string> GetDomain(string tableName, string fieldName, string condition)
         {
-            throw new NotImplementedException("Host stand-in: domains come with the symbology editing issue.");
+            return _dataSet.Tables["m_Domain"].Select(condition)
+                .Where(row => (string)row["TableName"] == tableName && (string)row["FieldName"] == fieldName)
+                .ToDictionary(row => (int)row["Code"], row => (string)row["Description"]);
         }
 
         public IDataSource DataSource
         {
-            get { throw new NotImplementedException("Host stand-in: geometries come with the symbology editing issue."); }
+            get { throw new NotImplementedException("Host stand-in: geometries come with the export issue."); }
         }
     }
 
@@ -99,22 +105,29 @@ namespace LANNOLOR.Welrilio.DataModule
 
         public IRowData GetRow(string muid)
         {
-            throw new NotImplementedException("Host stand-in: rows come with the symbology editing issue.");
+            throw new NotImplementedException("Host stand-in: rows come with the export issue.");
         }
 
         public List<string> GetDistinctStrings(string field, bool sorted)
         {
-            throw new NotImplementedException("Host stand-in: distinct values come with the symbology editing issue.");
+            return _Distinct(field, sorted, value => value as string);
         }
 
         public List<double?> GetDistinctDoubles(string field, bool sorted)
         {
-            throw new NotImplementedException("Host stand-in: distinct values come with the symbology editing issue.");
+            return _Distinct(field, sorted, value => value as double?);
         }
 
         public List<int?> GetDistinctInts(string field, bool sorted)
         {
-            throw new NotImplementedException("Host stand-in: distinct values come with the symbology editing issue.");
+            return _Distinct(field, sorted, value => value as int?);
+        }
+
+        /// <summary>The field's values without repeats, an empty value (null) included; in order when sorted.</summary>
+        private List<T> _Distinct<T>(string field, bool sorted, Func<object, T> convert)
+        {
+            var values = _table.Rows.Cast<DataRow>().Select(row => convert(row[field])).Distinct();
+            return (sorted ? values.OrderBy(value => value) : values).ToList();
         }
     }
 

@@ -61,6 +61,11 @@ namespace LANNOLOR.Welrilio.ProjectLoaderPFS.Interface.SymbologyCommon
     public class ProjectLegendCollection : ProjectSymbologyDataBase, ILegendCollection
     {
         public List<Legend> Legends { get; } = new List<Legend>();
+
+        System.Collections.IList ILegendCollection.Legends
+        {
+            get { return Legends; }
+        }
     }
 
     /// <summary>One legend entry.</summary>

@@ -268,7 +268,12 @@ namespace LANNOLOR.Welrilio.ProjectNodeData.SymbologyCommon
     /// <summary>The background map layer.</summary>
     public class ProjectBackgroundMapData : ProjectSymbologyDataBase, IBackgroundMapProps
     {
-        public bool MapVisible { get; set; }
+        /// <summary>The layer's visibility under the background editor's name.</summary>
+        public bool MapVisible
+        {
+            get { return Visible; }
+            set { Visible = value; }
+        }
 
         public BackgroundMapType MapType { get; set; }
 
