@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Runtime.Serialization.Formatters.Binary;
 using System.Windows.Forms;
 using LANNOLOR.Welrilio.DataModule;
 using LANNOLOR.Welrilio.DataModule.Interface.Services;
@@ -8,6 +10,7 @@ using LANNOLOR.Welrilio.Infrastructure.Interface.Interface;
 using LANNOLOR.Welrilio.MapView.Interface.Services;
 using LANNOLOR.Welrilio.Navigator.Interface.Services;
 using LANNOLOR.Welrilio.ProjectLoaderPFS.Interface.Service;
+using LANNOLOR.Welrilio.ProjectNodeData.Interface;
 using LANNOLOR.Welrilio.SharedComponents.BackNode;
 using LANNOLOR.Welrilio.Symbology.Interface.Services;
 using LANNOLOR.Welrilio.SysCommonModule.Interface.Services;
@@ -45,6 +48,10 @@ namespace Symbology.Example
             RootWorkItem.Workspaces.Add(Form.SingleEditorsWorkspace, "SingleEditorsWorkspace");
 
             RootWorkItem.Items.AddNew<LANNOLOR.Welrilio.Symbology.Module>().Load();
+            Form.AddMenuItem("Project", "New", (sender, e) => { _CloseOpenProject(); NewProject(); });
+            Form.AddMenuItem("Project", "Open...", _OpenProject);
+            Form.AddMenuItem("Project", "Save...", _SaveProject);
+            Form.AddMenuItem("Project", "Close", (sender, e) => _CloseOpenProject());
             Form.AddMenuItem("Map", "Add shapefile layer...", _AddShapeFileLayer);
         }
 
@@ -82,11 +89,119 @@ namespace Symbology.Example
             ProjectRoot = new ProjectRootBackNode();
             var args = new OpenOrNewProjectEventArgs { OpenProjectFile = false, RootBackNode = ProjectRoot };
             _Fire("HookModuleToProjectRoot", args);
-            _RegisterNodes(ProjectRoot.GetModuleActiveRootBackNode(ProjectFileReaderEnum.Symbology) as IBackNode);
+            _ForEachNode(_ModuleRoot, node => RootWorkItem.Items.Add(node));
             _Fire("topic://Shell/PreProjcetUpdated", args);
         }
 
+        /// <summary>
+        /// Closes the project: the modules save their layout, then hear of the closing; the
+        /// project's nodes leave the root WorkItem.
+        /// </summary>
+        public void CloseProject()
+        {
+            _Fire("topic://Shell/ProjectItemsLayoutRestoreOrSave", new EventArgs<bool>(false));
+            _Fire("topic://Shell/ProjectClosing", EventArgs.Empty);
+            _ForEachNode(_ModuleRoot, node => RootWorkItem.Items.Remove(node));
+            ProjectRoot = null;
+            Form.SetModified(false);
+        }
+
+        /// <summary>Writes the Symbology tree's sections to the file, the host's project file stand-in.</summary>
+        public void SaveProject(string projectFile)
+        {
+            using (var stream = File.Create(projectFile))
+            {
+                new BinaryFormatter().Serialize(stream, Sections(_ModuleRoot));
+            }
+            Form.SetModified(false);
+        }
+
+        /// <summary>
+        /// Opens a saved project: the modules hook their roots for an opened file, the Symbology
+        /// tree is restored from the file's sections and joins the root WorkItem, the project is
+        /// announced and the layout restored.
+        /// </summary>
+        public void OpenProject(string projectFile)
+        {
+            Dictionary<string, IProjectData> sections;
+            using (var stream = File.OpenRead(projectFile))
+            {
+                sections = (Dictionary<string, IProjectData>)new BinaryFormatter().Deserialize(stream);
+            }
+            ProjectRoot = new ProjectRootBackNode();
+            var args = new OpenOrNewProjectEventArgs { OpenProjectFile = true, RootBackNode = ProjectRoot };
+            _Fire("HookModuleToProjectRoot", args);
+            RestoreModuleRoot(ProjectRoot.GetModuleActiveRootBackNode(ProjectFileReaderEnum.Symbology), sections);
+            _ForEachNode(_ModuleRoot, node => RootWorkItem.Items.Add(node));
+            _Fire("topic://Shell/PreProjcetUpdated", args);
+            _Fire("topic://Shell/ProjectItemsLayoutRestoreOrSave", new EventArgs<bool>(true));
+        }
+
+        /// <summary>Each node's data by its section name, the module root's included.</summary>
+        public static Dictionary<string, IProjectData> Sections(IBackNode moduleRoot)
+        {
+            var sections = new Dictionary<string, IProjectData>();
+            _ForEachNode(moduleRoot, node => sections[node.NodeSectionName] = node.BackNodeProjectData);
+            return sections;
+        }
+
+        /// <summary>
+        /// Restores a module root from saved sections as the host's project loader does: the root
+        /// gets a copy of them (the restore clears what it is given), then each node from the root
+        /// down its saved data, which makes a list node rebuild its children; last the layers the
+        /// sections lack are added.
+        /// </summary>
+        public static void RestoreModuleRoot(IModuleRootBackNode moduleRoot, Dictionary<string, IProjectData> sections)
+        {
+            moduleRoot.SetNodesData(new Dictionary<string, IProjectData>(sections));
+            _ForEachNode((IBackNode)moduleRoot, node =>
+            {
+                IProjectData data;
+                if (sections.TryGetValue(node.NodeSectionName, out data))
+                {
+                    node.BackNodeProjectData = data;
+                }
+            });
+            moduleRoot.CheckVersionOfNodes();
+        }
+
         #endregion Project events
+
+        #region Menu commands
+
+        private const string _ProjectFilter = "Symbology projects (*.symbology)|*.symbology";
+
+        private void _CloseOpenProject()
+        {
+            if (ProjectRoot != null)
+            {
+                CloseProject();
+            }
+        }
+
+        /// <summary>Project > Open...: the chosen project replaces the open one.</summary>
+        private void _OpenProject(object sender, EventArgs e)
+        {
+            using (var dialog = new OpenFileDialog { Filter = _ProjectFilter })
+            {
+                if (dialog.ShowDialog(Form) == DialogResult.OK)
+                {
+                    _CloseOpenProject();
+                    OpenProject(dialog.FileName);
+                }
+            }
+        }
+
+        private void _SaveProject(object sender, EventArgs e)
+        {
+            using (var dialog = new SaveFileDialog { Filter = _ProjectFilter })
+            {
+                if (ProjectRoot != null && dialog.ShowDialog(Form) == DialogResult.OK)
+                {
+                    SaveProject(dialog.FileName);
+                }
+            }
+        }
 
         /// <summary>
         /// Map > Add shapefile layer..., as the map module does it: the file's .prj when it has
@@ -105,18 +220,28 @@ namespace Symbology.Example
             }
         }
 
+        #endregion Menu commands
+
         private void _Fire(string topic, EventArgs args)
         {
             RootWorkItem.EventTopics[topic].Fire(this, args, RootWorkItem, PublicationScope.Global);
         }
 
-        /// <summary>Adds the node and every node below it to the root WorkItem's items.</summary>
-        private void _RegisterNodes(IBackNode node)
+        private IBackNode _ModuleRoot
         {
-            RootWorkItem.Items.Add(node);
+            get { return ProjectRoot.GetModuleActiveRootBackNode(ProjectFileReaderEnum.Symbology) as IBackNode; }
+        }
+
+        /// <summary>Runs the action on the node, then on every node below it.</summary>
+        private static void _ForEachNode(IBackNode node, Action<IBackNode> action)
+        {
+            action(node);
             for (int i = 0; i < node.GetSubNodeCount(); i++)
             {
-                _RegisterNodes(node.GetSubNode(i));
+                if (node.GetSubNode(i) != null)
+                {
+                    _ForEachNode(node.GetSubNode(i), action);
+                }
             }
         }
     }

@@ -32,13 +32,13 @@ namespace Symbology.Tests
         {
             HostUi.LeftClick(_host, "Nodes");
 
-            _Check("Nodes", false);
+            HostUi.Check(_host, "Nodes", false);
 
             Assert.False(_Data("Nodes").Visible);
             Assert.False(HostUi.Find<CheckBox>(_host, "checkBoxShowSymbol").Checked);
             Assert.EndsWith("SymbologySettingModified NodesLayer", HostUi.LastLogLine(_host));
 
-            _Check("Boundary Conditions", true);
+            HostUi.Check(_host, "Boundary Conditions", true);
 
             var overlays = HostUi.Node(_host, "Boundary Conditions").Nodes.Cast<TreeNode>().ToList();
             Assert.Equal(14, overlays.Count(overlay => overlay.Checked && ((IProjectSymbologyData)((ISymbologyBackNode)overlay.Tag).BackNodeProjectData).Visible));
@@ -140,14 +140,6 @@ namespace Symbology.Tests
         private IProjectSymbologyData _Data(string title)
         {
             return (IProjectSymbologyData)((ISymbologyBackNode)HostUi.Node(_host, title).Tag).BackNodeProjectData;
-        }
-
-        /// <summary>A user's click on the node's checkbox.</summary>
-        private void _Check(string title, bool check)
-        {
-            var node = HostUi.Node(_host, title);
-            node.Checked = check;
-            HostUi.Handle(_host, "backNodeTreeViewSymbology_AfterCheck", HostUi.Tree(_host), new TreeViewEventArgs(node, TreeViewAction.ByMouse));
         }
     }
 }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using LANNOLOR.MapSuite.UserControls.Symbology;
 using LANNOLOR.Welrilio.Symbology.Interface.Interface;
 using LANNOLOR.Welrilio.Symbology.UserControls;
 using LANNOLOR.Welrilio.Symbology.Views.SymbologyTreeView;
@@ -42,11 +43,38 @@ namespace Symbology.Tests
             Handle(host, "backNodeTreeViewSymbology_NodeMouseClick", Tree(host), new TreeNodeMouseClickEventArgs(node, MouseButtons.Left, 1, label.X + label.Width / 2, label.Y + label.Height / 2));
         }
 
+        /// <summary>A user's click on the node's checkbox.</summary>
+        public static void Check(Host host, string title, bool check)
+        {
+            var node = Node(host, title);
+            node.Checked = check;
+            Handle(host, "backNodeTreeViewSymbology_AfterCheck", Tree(host), new TreeViewEventArgs(node, TreeViewAction.ByMouse));
+        }
+
         /// <summary>Selects the node, then clicks the context menu item whose handler is named.</summary>
         public static void ContextMenu(Host host, ISymbologyBackNode node, string handler)
         {
             Tree(host).SelectedBackNode = node;
             Handle(host, handler, null, EventArgs.Empty);
+        }
+
+        /// <summary>Whether the context menu offers Remove Layer for the node.</summary>
+        public static bool CanRemove(Host host, ISymbologyBackNode node)
+        {
+            Handle(host, "_InitialContextMenu", node);
+            return ((ToolStripMenuItem)typeof(SymbologyTreeView).GetField("removeLayerToolStripMenuItem", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(TreeView(host))).Enabled;
+        }
+
+        /// <summary>Add layer..., answered by a user who picks the kind and the file and presses OK.</summary>
+        public static void AddLayer(Host host, CustomerLayerCatogary kind, string fileName)
+        {
+            Answer("AddLayerForm", form =>
+            {
+                ((ComboBox)form.Controls.Find("comboBoxLayerType", true).Single()).SelectedItem = kind;
+                form.Controls.Find("textBoxFileName", true).Single().Text = fileName;
+                Click(form, "OK");
+            });
+            Handle(host, "btnAddLayer_Click", null, EventArgs.Empty);
         }
 
         /// <summary>Answers the next modal window of the given type name, as a user would, once it is shown.</summary>

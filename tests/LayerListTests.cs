@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using LANNOLOR.MapSuite.UserControls.Symbology;
 using LANNOLOR.MapSuite.UserControls.Symbology.Data.Interface;
@@ -11,7 +10,6 @@ using LANNOLOR.Welrilio.Infrastructure.Interface.Interface;
 using LANNOLOR.Welrilio.ProjectNodeData.SymbologyCommon;
 using LANNOLOR.Welrilio.Symbology.Interface.Interface;
 using LANNOLOR.Welrilio.Symbology.Interface.Services;
-using LANNOLOR.Welrilio.Symbology.Views.SymbologyTreeView;
 using Symbology.Example;
 using Xunit;
 
@@ -48,7 +46,7 @@ namespace Symbology.Tests
 
             foreach (var added in new[] { Tuple.Create(CustomerLayerCatogary.ImageLayer, image), Tuple.Create(CustomerLayerCatogary.FeatureFileLayer, "roads.shp") })
             {
-                _AddLayer(added.Item1, added.Item2);
+                HostUi.AddLayer(_host, added.Item1, added.Item2);
 
                 var node = _LastLayer();
                 Assert.Equal(added.Item2, HostUi.Tree(_host).Nodes.Cast<TreeNode>().Last().Text);
@@ -64,11 +62,8 @@ namespace Symbology.Tests
         {
             Accessor.AddShapeFileLayer("roads.shp", true, null);
             var node = _LastLayer();
-            var removeItem = (ToolStripMenuItem)typeof(SymbologyTreeView).GetField("removeLayerToolStripMenuItem", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(HostUi.TreeView(_host));
-            HostUi.Handle(_host, "_InitialContextMenu", _Layer("Nodes"));
-            Assert.False(removeItem.Enabled);
-            HostUi.Handle(_host, "_InitialContextMenu", node);
-            Assert.True(removeItem.Enabled);
+            Assert.False(HostUi.CanRemove(_host, _Layer("Nodes")));
+            Assert.True(HostUi.CanRemove(_host, node));
             HostUi.LeftClick(_host, "roads.shp");
             Assert.Single(_host.Form.ShellMdiContentWorkspace.SmartParts);
 
@@ -135,18 +130,6 @@ namespace Symbology.Tests
             Accessor.UpdataListBackNode("CSBoundaryOverlays", 0, ListNodeChangedAction.DownBottom, null);
             Assert.Same(rainfall, boundary.GetSubNode(13));
             Assert.Same(rainfall, HostUi.Node(_host, "Boundary Conditions").Nodes[13].Tag);
-        }
-
-        /// <summary>Add layer..., answered by a user who picks the kind and the file and presses OK.</summary>
-        private void _AddLayer(CustomerLayerCatogary kind, string fileName)
-        {
-            HostUi.Answer("AddLayerForm", form =>
-            {
-                ((ComboBox)form.Controls.Find("comboBoxLayerType", true).Single()).SelectedItem = kind;
-                form.Controls.Find("textBoxFileName", true).Single().Text = fileName;
-                HostUi.Click(form, "OK");
-            });
-            HostUi.Handle(_host, "btnAddLayer_Click", null, EventArgs.Empty);
         }
 
         private ISymbologyBackNode _Layer(string title)

@@ -147,6 +147,7 @@ namespace LANNOLOR.MapSuite.UserControls.Symbology.Data.Interface
     }
 
     /// <summary>One class of a classified layer: its symbology type, style and description.</summary>
+    [Serializable]
     public class SymbologyCategorySetting : ISymbologyCategorySetting
     {
         public SymbologyOption SymbolType { get; set; }
@@ -240,14 +241,18 @@ namespace LANNOLOR.MapSuite.UserControls.Symbology.Data.Interface
     }
 
     /// <summary>A named bitmap and where the bitmaps and their display names come from.</summary>
+    [Serializable]
     public class SymbologyPointBitmap
     {
         public string BitmapName { get; set; }
 
+        [field: NonSerialized]
         public Func<string, Bitmap> GetResourceBitmap { get; set; }
 
         public Dictionary<string, string> ResourceBitmapNames { get; set; }
     }
+
+    [Serializable]
 
     public class SymbologyPointFeatureStyle : ISymbologyPointFeatureStyle
     {
@@ -269,6 +274,8 @@ namespace LANNOLOR.MapSuite.UserControls.Symbology.Data.Interface
 
         public SymbologyPointBitmap Bitmap { get; set; }
     }
+
+    [Serializable]
 
     public class SymbologyPolylineFeatureStyle : ISymbologyImagePolylineFeatureStyle
     {
@@ -294,6 +301,8 @@ namespace LANNOLOR.MapSuite.UserControls.Symbology.Data.Interface
 
         public SymbologyPointBitmap Bitmap { get; set; }
     }
+
+    [Serializable]
 
     public class SymbologyPolygonFeatureStyle : ISymbologyPolygonFeatureStyle
     {
@@ -394,6 +403,7 @@ namespace LANNOLOR.MapSuite.UserControls.Symbology.Data.Interface
     }
 
     /// <summary>A text or shape drawn at a map or screen position.</summary>
+    [Serializable]
     public class CustomLabel
     {
         public string Text { get; set; }

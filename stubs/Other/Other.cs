@@ -9,6 +9,7 @@ namespace LANNOLOR.Generic.MikeZero.MzChart
 {
     /// <summary>The colours a result raster is drawn with: a ramp from the lowest to the highest value.</summary>
     [TypeConverter(typeof(ExpandableObjectConverter))]
+    [Serializable]
     public class MzPalette
     {
         public Color LowColor { get; set; } = Color.Blue;

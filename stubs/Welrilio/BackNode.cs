@@ -37,9 +37,14 @@ namespace LANNOLOR.Welrilio.Infrastructure.Interface.Interface
         void UpdateListBackNode(int index, ListNodeChangedAction action, object[] extInfo);
     }
 
-    /// <summary>The root node of one module's tree.</summary>
+    /// <summary>The root node of one module's tree, which the host's project loader restores.</summary>
     public interface IModuleRootBackNode
     {
+        /// <summary>The saved sections by section name, which the restore reads.</summary>
+        void SetNodesData(Dictionary<string, IProjectData> datas);
+
+        /// <summary>Adds the layers the saved sections lack.</summary>
+        void CheckVersionOfNodes();
     }
 
     /// <summary>The root of the whole project, holding the modules' roots.</summary>

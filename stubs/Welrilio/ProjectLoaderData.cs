@@ -1,5 +1,6 @@
 // Stand-in for the host's project loader data (LANNOLOR.Welrilio.ProjectLoaderPFS.Interface
 // .SymbologyCommon): the custom labels and legend collections the module keeps and saves.
+using System;
 using System.Collections.Generic;
 using LANNOLOR.MapSuite.UserControls.Symbology.Data.Interface;
 using LANNOLOR.Welrilio.ProjectNodeData.SymbologyCommon;
@@ -7,6 +8,7 @@ using LANNOLOR.Welrilio.ProjectNodeData.SymbologyCommon;
 namespace LANNOLOR.Welrilio.ProjectLoaderPFS.Interface.SymbologyCommon
 {
     /// <summary>The custom labels drawn on the map.</summary>
+    [Serializable]
     public class ProjectCustomLabelCollection : ProjectSymbologyDataBase, ICustomLabelCollection
     {
         private readonly List<CustomLabel> _labels = new List<CustomLabel>();
@@ -58,6 +60,7 @@ namespace LANNOLOR.Welrilio.ProjectLoaderPFS.Interface.SymbologyCommon
     }
 
     /// <summary>The map legend's entries.</summary>
+    [Serializable]
     public class ProjectLegendCollection : ProjectSymbologyDataBase, ILegendCollection
     {
         public List<Legend> Legends { get; } = new List<Legend>();
@@ -69,6 +72,7 @@ namespace LANNOLOR.Welrilio.ProjectLoaderPFS.Interface.SymbologyCommon
     }
 
     /// <summary>One legend entry.</summary>
+    [Serializable]
     public class Legend
     {
         public Legend(string name)

@@ -1,6 +1,7 @@
 // Stand-in for the host's project data library (LANNOLOR.Welrilio.ProjectNodeData and its
 // Interface, SymbologyCommon and SetupCommon namespaces): the layer categories and the plain
-// data classes the symbology nodes keep and save.
+// data classes the symbology nodes keep and save, serializable for the project file (their
+// delegates are left out: the nodes attach them again whenever data is assigned).
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -82,6 +83,7 @@ namespace LANNOLOR.Welrilio.ProjectNodeData.Interface
 namespace LANNOLOR.Welrilio.ProjectNodeData
 {
     /// <summary>The symbology root's data: how many layer sections follow.</summary>
+    [Serializable]
     public class ProjectSymbologyRootData : ProjectSymbologyListData
     {
     }
@@ -99,6 +101,7 @@ namespace LANNOLOR.Welrilio.ProjectNodeData.SetupCommon
 namespace LANNOLOR.Welrilio.ProjectNodeData.SymbologyCommon
 {
     /// <summary>What every symbology node's data holds. A new layer is visible.</summary>
+    [Serializable]
     public class ProjectSymbologyDataBase : IProjectSymbologyData, IHybirdProjectData, ISymbologyUIControlData
     {
         public string NodeKeyName { get; set; }
@@ -116,6 +119,7 @@ namespace LANNOLOR.Welrilio.ProjectNodeData.SymbologyCommon
     }
 
     /// <summary>The data of a group node: how many child sections follow.</summary>
+    [Serializable]
     public class ProjectSymbologyListData : ProjectSymbologyDataBase
     {
         public int SubnodeCount { get; set; }
@@ -124,11 +128,13 @@ namespace LANNOLOR.Welrilio.ProjectNodeData.SymbologyCommon
     }
 
     /// <summary>The boundary conditions group.</summary>
+    [Serializable]
     public class ProjectBoundaryConditionsData : ProjectSymbologyListData
     {
     }
 
     /// <summary>The 2D overland flow group.</summary>
+    [Serializable]
     public class Project2DOverlandLayersData : ProjectSymbologyListData
     {
     }
@@ -140,6 +146,7 @@ namespace LANNOLOR.Welrilio.ProjectNodeData.SymbologyCommon
     }
 
     /// <summary>The symbology of a network layer: type, labels, classification.</summary>
+    [Serializable]
     public class ProjectBasicSymbolPropertyBase : ProjectSymbologyDataBase, ISymbologyBasicOptionScope, ISymbologyCategorySettings, ISymbologyLabel
     {
         public string SymbolField { get; set; }
@@ -162,39 +169,52 @@ namespace LANNOLOR.Welrilio.ProjectNodeData.SymbologyCommon
 
         public List<ISymbologyCategorySetting> SpecifiedSymbols { get; set; } = new List<ISymbologyCategorySetting>();
 
+        [field: NonSerialized]
         public Func<string, FieldValueType> GetFieldValueTypeFromName { get; set; }
 
+        [field: NonSerialized]
         public Func<SymbologyOption, Dictionary<string, string>> GetAllFieldsForClassify { get; set; }
 
         public Dictionary<string, string> AllLabelFieldsDescription { get; set; }
     }
 
     /// <summary>A point layer's styles by symbology type.</summary>
+    [Serializable]
     public class ProjectBasicPointProperty : ProjectBasicSymbolPropertyBase, ISymbologyPointDefaultSetting
     {
         public Dictionary<SymbologyOption, ISymbologyPointFeatureStyle> PointStyles { get; } = new Dictionary<SymbologyOption, ISymbologyPointFeatureStyle>();
     }
 
     /// <summary>A line layer's styles by symbology type.</summary>
+    [Serializable]
     public class ProjectBasicPolylineProperty : ProjectBasicSymbolPropertyBase, ISymbologyPolylineDefaultSetting
     {
         public Dictionary<SymbologyOption, ISymbologyPolylineFeatureStyle> PolylineStyles { get; } = new Dictionary<SymbologyOption, ISymbologyPolylineFeatureStyle>();
     }
 
     /// <summary>A polygon layer's styles by symbology type.</summary>
+    [Serializable]
     public class ProjectBasicPolygonProperty : ProjectBasicSymbolPropertyBase, ISymbologyPolygonDefaultSetting
     {
         public Dictionary<SymbologyOption, ISymbologyPolygonFeatureStyle> PolygonStyles { get; } = new Dictionary<SymbologyOption, ISymbologyPolygonFeatureStyle>();
     }
 
     /// <summary>A georeferenced image layer.</summary>
+    [Serializable]
     public class ProjectImageLayerSymbologyData : ProjectSymbologyDataBase, IImageLayerSymbology
     {
         public string Title { get; set; }
 
         public string FileName { get; set; }
 
-        public ImageFormat ImageFormat { get; set; }
+        private Guid? _imageFormat;
+
+        /// <summary>Kept as its Guid: ImageFormat is no serializable type.</summary>
+        public ImageFormat ImageFormat
+        {
+            get { return _imageFormat.HasValue ? new ImageFormat(_imageFormat.Value) : null; }
+            set { _imageFormat = value == null ? (Guid?)null : value.Guid; }
+        }
 
         public bool UseWorldFile { get; set; }
 
@@ -210,6 +230,7 @@ namespace LANNOLOR.Welrilio.ProjectNodeData.SymbologyCommon
     }
 
     /// <summary>A feature file layer with a style for each geometry.</summary>
+    [Serializable]
     public class ProjectFeatureFileLayerSymbologyData : ProjectSymbologyDataBase, IFeatureFileLayerSymbology
     {
         public string Title { get; set; }
@@ -230,6 +251,7 @@ namespace LANNOLOR.Welrilio.ProjectNodeData.SymbologyCommon
     }
 
     /// <summary>A result raster layer drawn through a palette.</summary>
+    [Serializable]
     public class ProjectMzChartRasterSymbologyData : ProjectSymbologyDataBase, IMzChartRasterSymbology
     {
         public string Title { get; set; }
@@ -252,6 +274,7 @@ namespace LANNOLOR.Welrilio.ProjectNodeData.SymbologyCommon
     }
 
     /// <summary>A colour raster layer and its bands.</summary>
+    [Serializable]
     public class ProjectColorRasterSymbologyData : ProjectSymbologyDataBase, IThinkGeoRasterProps
     {
         public string FileName { get; set; }
@@ -266,6 +289,7 @@ namespace LANNOLOR.Welrilio.ProjectNodeData.SymbologyCommon
     }
 
     /// <summary>The background map layer.</summary>
+    [Serializable]
     public class ProjectBackgroundMapData : ProjectSymbologyDataBase, IBackgroundMapProps
     {
         /// <summary>The layer's visibility under the background editor's name.</summary>
