@@ -86,11 +86,7 @@ namespace Symbology.Example
         /// </summary>
         public void NewProject()
         {
-            ProjectRoot = new ProjectRootBackNode();
-            var args = new OpenOrNewProjectEventArgs { OpenProjectFile = false, RootBackNode = ProjectRoot };
-            _Fire("HookModuleToProjectRoot", args);
-            _ForEachNode(_ModuleRoot, node => RootWorkItem.Items.Add(node));
-            _Fire("topic://Shell/PreProjcetUpdated", args);
+            _StartProject(null);
         }
 
         /// <summary>
@@ -128,12 +124,7 @@ namespace Symbology.Example
             {
                 sections = (Dictionary<string, IProjectData>)new BinaryFormatter().Deserialize(stream);
             }
-            ProjectRoot = new ProjectRootBackNode();
-            var args = new OpenOrNewProjectEventArgs { OpenProjectFile = true, RootBackNode = ProjectRoot };
-            _Fire("HookModuleToProjectRoot", args);
-            RestoreModuleRoot(ProjectRoot.GetModuleActiveRootBackNode(ProjectFileReaderEnum.Symbology), sections);
-            _ForEachNode(_ModuleRoot, node => RootWorkItem.Items.Add(node));
-            _Fire("topic://Shell/PreProjcetUpdated", args);
+            _StartProject(sections);
             _Fire("topic://Shell/ProjectItemsLayoutRestoreOrSave", new EventArgs<bool>(true));
         }
 
@@ -221,6 +212,24 @@ namespace Symbology.Example
         }
 
         #endregion Menu commands
+
+        /// <summary>
+        /// The modules hook their roots to a new project root, the Symbology tree is restored
+        /// from the saved sections (none for a new project), its nodes join the root WorkItem,
+        /// then the project is announced.
+        /// </summary>
+        private void _StartProject(Dictionary<string, IProjectData> sections)
+        {
+            ProjectRoot = new ProjectRootBackNode();
+            var args = new OpenOrNewProjectEventArgs { OpenProjectFile = sections != null, RootBackNode = ProjectRoot };
+            _Fire("HookModuleToProjectRoot", args);
+            if (sections != null)
+            {
+                RestoreModuleRoot((IModuleRootBackNode)_ModuleRoot, sections);
+            }
+            _ForEachNode(_ModuleRoot, node => RootWorkItem.Items.Add(node));
+            _Fire("topic://Shell/PreProjcetUpdated", args);
+        }
 
         private void _Fire(string topic, EventArgs args)
         {

@@ -20,7 +20,7 @@ namespace Symbology.Tests
     /// </summary>
     public class EditingTests : IDisposable
     {
-        private readonly Host _host = _Start(null);
+        private readonly Host _host = HostUi.Start(null);
 
         public void Dispose()
         {
@@ -79,7 +79,7 @@ namespace Symbology.Tests
             var database = Path.GetTempFileName();
             var sample = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ModelDatabase.xml"));
             File.WriteAllText(database, Regex.Replace(sample, "msprop:MapProjection=\"[^\"]*\"", "msprop:MapProjection=\"LOCAL_CS[&quot;Local&quot;]\""));
-            var local = _Start(database);
+            var local = HostUi.Start(database);
             HostUi.LeftClick(local, "Background map");
             Assert.True(HostUi.Find<RadioButton>(local, "rbNone").Checked);
             Assert.False(HostUi.Find<RadioButton>(local, "rbGoogleMap").Enabled);
@@ -128,18 +128,9 @@ namespace Symbology.Tests
             Assert.Equal("Manhole cover", ((ProjectLegendCollection)legendNode.BackNodeProjectData).Legends[0].Name);
         }
 
-        /// <summary>A new project in the example host's window, shown.</summary>
-        private static Host _Start(string database)
-        {
-            var host = new Host(database, false);
-            host.NewProject();
-            host.Form.Show();
-            return host;
-        }
-
         private IProjectSymbologyData _Data(string title)
         {
-            return (IProjectSymbologyData)((ISymbologyBackNode)HostUi.Node(_host, title).Tag).BackNodeProjectData;
+            return (IProjectSymbologyData)HostUi.Layer(_host, title).BackNodeProjectData;
         }
     }
 }

@@ -1,5 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -14,6 +17,23 @@ namespace Symbology.Tests
     /// <summary>What a user does in the example host's window, through the views' own handlers.</summary>
     internal static class HostUi
     {
+        /// <summary>A new project in the example host's window, shown.</summary>
+        public static Host Start(string database)
+        {
+            var host = new Host(database, false);
+            host.NewProject();
+            host.Form.Show();
+            return host;
+        }
+
+        /// <summary>A small image file a user could add as a layer.</summary>
+        public static string ImageFile()
+        {
+            var image = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".png");
+            new Bitmap(4, 4).Save(image, ImageFormat.Png);
+            return image;
+        }
+
         public static SymbologyTreeView TreeView(Host host)
         {
             return (SymbologyTreeView)host.Form.LeftTabWorkspace.SmartParts[0];
@@ -27,6 +47,12 @@ namespace Symbology.Tests
         public static TreeNode Node(Host host, string title)
         {
             return Tree(host).Nodes.Cast<TreeNode>().Single(n => n.Text == title);
+        }
+
+        /// <summary>The layer the tree shows at the top level with the title.</summary>
+        public static ISymbologyBackNode Layer(Host host, string title)
+        {
+            return (ISymbologyBackNode)Node(host, title).Tag;
         }
 
         /// <summary>Calls one of the tree view's private event handlers.</summary>

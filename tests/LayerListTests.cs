@@ -1,7 +1,5 @@
 using System;
 using System.Drawing;
-using System.Drawing.Imaging;
-using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using LANNOLOR.MapSuite.UserControls.Symbology;
@@ -41,8 +39,7 @@ namespace Symbology.Tests
         [Fact]
         public void AddLayerAppendsAnImageAndAFeatureFileLayer()
         {
-            var image = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".png");
-            new Bitmap(4, 4).Save(image, ImageFormat.Png);
+            var image = HostUi.ImageFile();
 
             foreach (var added in new[] { Tuple.Create(CustomerLayerCatogary.ImageLayer, image), Tuple.Create(CustomerLayerCatogary.FeatureFileLayer, "roads.shp") })
             {
@@ -62,7 +59,7 @@ namespace Symbology.Tests
         {
             Accessor.AddShapeFileLayer("roads.shp", true, null);
             var node = _LastLayer();
-            Assert.False(HostUi.CanRemove(_host, _Layer("Nodes")));
+            Assert.False(HostUi.CanRemove(_host, HostUi.Layer(_host, "Nodes")));
             Assert.True(HostUi.CanRemove(_host, node));
             HostUi.LeftClick(_host, "roads.shp");
             Assert.Single(_host.Form.ShellMdiContentWorkspace.SmartParts);
@@ -81,7 +78,7 @@ namespace Symbology.Tests
         [Fact]
         public void MovesAndADropReorderTheRootAndTheTreeAlike()
         {
-            var weirs = _Layer("Weirs");
+            var weirs = HostUi.Layer(_host, "Weirs");
 
             HostUi.ContextMenu(_host, weirs, "moveLayerTopToolStripMenuItem_Click");
             _AssertOrder(weirs, 0);
@@ -99,8 +96,8 @@ namespace Symbology.Tests
         [Fact]
         public void ZoomToAndPanToReachTheMap()
         {
-            HostUi.ContextMenu(_host, _Layer("Nodes"), "zoomToLayerToolStripMenuItem_Click");
-            HostUi.ContextMenu(_host, _Layer("Nodes"), "panToLayerToolStripMenuItem_Click");
+            HostUi.ContextMenu(_host, HostUi.Layer(_host, "Nodes"), "zoomToLayerToolStripMenuItem_Click");
+            HostUi.ContextMenu(_host, HostUi.Layer(_host, "Nodes"), "panToLayerToolStripMenuItem_Click");
 
             Assert.Contains("Map: ZoomTo NodesLayer", HostUi.Log(_host));
             Assert.Contains("Map: PanTo NodesLayer", HostUi.Log(_host));
@@ -125,16 +122,11 @@ namespace Symbology.Tests
             Accessor.UpdateBackNode(key, newData);
             Assert.Same(newData, Accessor.GetBackNodeData(key));
 
-            var boundary = _Layer("Boundary Conditions");
+            var boundary = HostUi.Layer(_host, "Boundary Conditions");
             var rainfall = boundary.GetSubNode(0);
             Accessor.UpdataListBackNode("CSBoundaryOverlays", 0, ListNodeChangedAction.DownBottom, null);
             Assert.Same(rainfall, boundary.GetSubNode(13));
             Assert.Same(rainfall, HostUi.Node(_host, "Boundary Conditions").Nodes[13].Tag);
-        }
-
-        private ISymbologyBackNode _Layer(string title)
-        {
-            return (ISymbologyBackNode)HostUi.Node(_host, title).Tag;
         }
 
         private ISymbologyBackNode _LastLayer()

@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Drawing;
-using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -20,14 +18,8 @@ namespace Symbology.Tests
     /// <summary>J14-J16: a project closed, saved and opened again, its layout, and the WD root.</summary>
     public class ProjectTests : IDisposable
     {
-        private readonly Host _host = new Host(null, false);
+        private readonly Host _host = HostUi.Start(null);
         private readonly string _projectFile = Path.GetTempFileName();
-
-        public ProjectTests()
-        {
-            _host.NewProject();
-            _host.Form.Show();
-        }
 
         public void Dispose()
         {
@@ -56,8 +48,7 @@ namespace Symbology.Tests
             HostUi.LeftClick(_host, "Nodes");
             HostUi.Find<NumericUpDown>(_host, "numericUpDownSize").Value = 9;
             HostUi.Check(_host, "Pumps", false);
-            var image = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".png");
-            new Bitmap(4, 4).Save(image, ImageFormat.Png);
+            var image = HostUi.ImageFile();
             HostUi.AddLayer(_host, CustomerLayerCatogary.ImageLayer, image);
             var root = (IListBackNode)HostUi.Tree(_host).RootNode;
             root.UpdateListBackNode(14, ListNodeChangedAction.Remove, null);
@@ -71,10 +62,10 @@ namespace Symbology.Tests
             Assert.Equal(18, titles.Count);
             Assert.Equal(new[] { image, "Custom labels", "Legend", "Boundary Conditions" }, titles.Skip(14));
             Assert.Equal(14, HostUi.Node(_host, "Boundary Conditions").Nodes.Count);
-            Assert.Equal(9F, ((ISymbologyPointDefaultSetting)_Layer("Nodes").BackNodeProjectData).PointStyles[SymbologyOption.Simple].PointSize);
+            Assert.Equal(9F, ((ISymbologyPointDefaultSetting)HostUi.Layer(_host, "Nodes").BackNodeProjectData).PointStyles[SymbologyOption.Simple].PointSize);
             Assert.False(HostUi.Node(_host, "Pumps").Checked);
-            Assert.False(_Layer("Pumps").IsVisible);
-            Assert.True(HostUi.CanRemove(_host, _Layer(image)));
+            Assert.False(HostUi.Layer(_host, "Pumps").IsVisible);
+            Assert.True(HostUi.CanRemove(_host, HostUi.Layer(_host, image)));
             HostUi.LeftClick(_host, "Custom labels");
             HostUi.Find<Control>(_host, "customLabels");
             HostUi.LeftClick(_host, "Legend");
@@ -109,11 +100,6 @@ namespace Symbology.Tests
 
             Assert.Equal(layers.Select(layer => layer.MapLayerName), Enumerable.Range(0, restored.GetSubNodeCount()).Select(i => ((ISymbologyBackNode)restored.GetSubNode(i)).MapLayerName));
             Assert.False(((ISymbologyBackNode)restored.GetSubNode(1)).IsVisible);
-        }
-
-        private ISymbologyBackNode _Layer(string title)
-        {
-            return (ISymbologyBackNode)HostUi.Node(_host, title).Tag;
         }
     }
 }

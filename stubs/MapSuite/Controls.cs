@@ -69,13 +69,6 @@ namespace LANNOLOR.MapSuite.UserControls.Symbology
             return _symbologyProperty;
         }
 
-        /// <summary>Adds a row of a caption (none when null) and a control to an editor's table.</summary>
-        protected static void AddRow(TableLayoutPanel table, string caption, Control control)
-        {
-            table.Controls.Add(new Label { Text = caption ?? string.Empty, AutoSize = true, Anchor = AnchorStyles.Left });
-            table.Controls.Add(control);
-        }
-
         /// <summary>
         /// Runs a user's change and tells the listeners; the controls being filled from the data
         /// is no user's change, so it does neither.

@@ -37,15 +37,15 @@ namespace LANNOLOR.MapSuite.UserControls.Symbology
         public SymbolSettingView(bool enableApply)
         {
             var table = new TableLayoutPanel { Dock = DockStyle.Fill, ColumnCount = 2, AutoScroll = true };
-            AddRow(table, null, checkBoxShowSymbol);
-            AddRow(table, null, checkBoxLabelVisible);
-            AddRow(table, "Label field", comboBoxLabelField);
-            AddRow(table, "Symbology", comboBoxSymbologyType);
-            AddRow(table, "Colour", buttonColor);
-            AddRow(table, "Size", numericUpDownSize);
-            AddRow(table, "Classify by", comboBoxClassifyField);
-            AddRow(table, "Classes", listBoxClasses);
-            AddRow(table, null, buttonApply);
+            _AddRow(table, null, checkBoxShowSymbol);
+            _AddRow(table, null, checkBoxLabelVisible);
+            _AddRow(table, "Label field", comboBoxLabelField);
+            _AddRow(table, "Symbology", comboBoxSymbologyType);
+            _AddRow(table, "Colour", buttonColor);
+            _AddRow(table, "Size", numericUpDownSize);
+            _AddRow(table, "Classify by", comboBoxClassifyField);
+            _AddRow(table, "Classes", listBoxClasses);
+            _AddRow(table, null, buttonApply);
             Controls.Add(table);
             comboBoxSymbologyType.Items.AddRange(new object[] { "Simple", "Unique", "Graduated", "Advanced" });
             buttonApply.Enabled = enableApply;
@@ -171,6 +171,13 @@ namespace LANNOLOR.MapSuite.UserControls.Symbology
         }
 
         #endregion Control events
+
+        /// <summary>Adds a row of a caption (none when null) and a control to the table.</summary>
+        private static void _AddRow(TableLayoutPanel table, string caption, Control control)
+        {
+            table.Controls.Add(new Label { Text = caption ?? string.Empty, AutoSize = true, Anchor = AnchorStyles.Left });
+            table.Controls.Add(control);
+        }
 
         /// <summary>Shows the current type's style and, for a classified type, the fields to classify by.</summary>
         private void _ShowSymbologyType()
