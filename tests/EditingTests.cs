@@ -1,7 +1,5 @@
 using System;
-using System.IO;
 using System.Linq;
-using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using LANNOLOR.MapSuite.UserControls.Symbology.Data.Interface;
 using LANNOLOR.Welrilio.ProjectLoaderPFS.Interface.SymbologyCommon;
@@ -76,10 +74,7 @@ namespace Symbology.Tests
         [Fact]
         public void BackgroundMapIsLockedToNoneWithoutAProjectionAndStoresTheChosenMap()
         {
-            var database = Path.GetTempFileName();
-            var sample = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ModelDatabase.xml"));
-            File.WriteAllText(database, Regex.Replace(sample, "msprop:MapProjection=\"[^\"]*\"", "msprop:MapProjection=\"LOCAL_CS[&quot;Local&quot;]\""));
-            var local = HostUi.Start(database);
+            var local = HostUi.Start(HostUi.LocalDatabase());
             HostUi.LeftClick(local, "Background map");
             Assert.True(HostUi.Find<RadioButton>(local, "rbNone").Checked);
             Assert.False(HostUi.Find<RadioButton>(local, "rbGoogleMap").Enabled);

@@ -5,6 +5,7 @@ using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using LANNOLOR.MapSuite.UserControls.Symbology;
 using LANNOLOR.Welrilio.Symbology.Interface.Interface;
@@ -119,10 +120,29 @@ namespace Symbology.Tests
             timer.Start();
         }
 
+        /// <summary>Answers the next save dialog as a user who types the file name and presses Save.</summary>
+        public static void SaveAs(string fileName)
+        {
+            Answer("DialogForm", form =>
+            {
+                _All<ComboBox>(form).First(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown).Text = fileName;
+                Click(form, "Save");
+            });
+        }
+
+        /// <summary>The sample model database with a local projection, as a file.</summary>
+        public static string LocalDatabase()
+        {
+            var database = Path.GetTempFileName();
+            var sample = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ModelDatabase.xml"));
+            File.WriteAllText(database, Regex.Replace(sample, "msprop:MapProjection=\"[^\"]*\"", "msprop:MapProjection=\"LOCAL_CS[&quot;Local&quot;]\""));
+            return database;
+        }
+
         /// <summary>Clicks the button whose text holds the given text.</summary>
         public static void Click(Form form, string buttonText)
         {
-            _Buttons(form).First(b => b.Text.Replace("&", "").Contains(buttonText)).PerformClick();
+            _All<Button>(form).First(b => b.Text.Replace("&", "").Contains(buttonText)).PerformClick();
         }
 
         /// <summary>The one control of the window with the name.</summary>
@@ -141,17 +161,17 @@ namespace Symbology.Tests
             return Log(host).TrimEnd().Split('\n').Last().TrimEnd('\r');
         }
 
-        private static IEnumerable<Button> _Buttons(Control control)
+        private static IEnumerable<T> _All<T>(Control control) where T : Control
         {
             foreach (Control child in control.Controls)
             {
-                if (child is Button)
+                if (child is T)
                 {
-                    yield return (Button)child;
+                    yield return (T)child;
                 }
-                foreach (var button in _Buttons(child))
+                foreach (var found in _All<T>(child))
                 {
-                    yield return button;
+                    yield return found;
                 }
             }
         }

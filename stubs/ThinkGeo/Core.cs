@@ -1,10 +1,16 @@
 // Stand-in for the ThinkGeo map library (ThinkGeo.MapSuite.Core): colours, line and point kinds,
-// shapes and the shapefile source the module uses. The colours work; the shapes and the shapefile
-// source are plain until the export issue.
-using System;
+// shapes and the shapefile source the module uses. Shapes hold NetTopologySuite geometries, and
+// the shapefile source writes through NetTopologySuite.IO.Esri.Shapefile.
 using System.Collections.Generic;
 using System.Drawing;
+using System.Linq;
 using System.Text;
+using NetTopologySuite.Features;
+using NetTopologySuite.Geometries;
+using NetTopologySuite.IO;
+using NetTopologySuite.IO.Esri;
+using NetTopologySuite.IO.Esri.Dbf.Fields;
+using NetTopologySuite.IO.Esri.Shapefiles.Writers;
 
 namespace ThinkGeo.MapSuite.Core
 {
@@ -115,19 +121,59 @@ namespace ThinkGeo.MapSuite.Core
     public abstract class BaseShape
     {
         public string Id { get; set; }
+
+        /// <summary>The shape as a NetTopologySuite geometry, which the shapefile writer takes.</summary>
+        internal abstract Geometry ToGeometry();
     }
 
     /// <summary>A point.</summary>
     public class PointShape : BaseShape
     {
+        public PointShape(double x, double y)
+        {
+            X = x;
+            Y = y;
+        }
+
+        public double X { get; private set; }
+
+        public double Y { get; private set; }
+
+        internal override Geometry ToGeometry()
+        {
+            return new NetTopologySuite.Geometries.Point(X, Y);
+        }
     }
 
-    /// <summary>A polygon. Reading WKB is plain until the export issue.</summary>
+    /// <summary>A line through its points.</summary>
+    public class LineShape : BaseShape
+    {
+        private readonly List<PointShape> _points;
+
+        public LineShape(IEnumerable<PointShape> points)
+        {
+            _points = points.ToList();
+        }
+
+        internal override Geometry ToGeometry()
+        {
+            return new LineString(_points.Select(p => new Coordinate(p.X, p.Y)).ToArray());
+        }
+    }
+
+    /// <summary>A polygon, read from its well-known binary.</summary>
     public class PolygonShape : BaseShape
     {
+        private readonly Geometry _polygon;
+
         public PolygonShape(byte[] wellKnownBinary)
         {
-            throw new NotImplementedException("ThinkGeo stand-in: shapes come with the export issue.");
+            _polygon = new WKBReader().Read(wellKnownBinary);
+        }
+
+        internal override Geometry ToGeometry()
+        {
+            return _polygon;
         }
     }
 
@@ -147,46 +193,80 @@ namespace ThinkGeo.MapSuite.Core
         }
     }
 
-    /// <summary>A shapefile being written. Plain until the export issue.</summary>
+    /// <summary>
+    /// A shapefile opened for editing. Open reads its kind, columns and features; the features a
+    /// transaction adds reach the file when it is committed, which rewrites the file with them.
+    /// </summary>
     public class ShapeFileFeatureSource
     {
+        private static readonly Dictionary<ShapeFileType, ShapeType> _shapeTypes = new Dictionary<ShapeFileType, ShapeType>
+        {
+            { ShapeFileType.Point, ShapeType.Point },
+            { ShapeFileType.Polyline, ShapeType.PolyLine },
+            { ShapeFileType.Polygon, ShapeType.Polygon }
+        };
+
+        private readonly string _shapePathFileName;
+
+        private ShapefileWriterOptions _options;
+
+        private List<IFeature> _features;
+
+        private List<IFeature> _transaction;
+
         public ShapeFileFeatureSource(string shapePathFileName, ShapeFileReadWriteMode readWriteMode)
         {
+            _shapePathFileName = shapePathFileName;
         }
 
+        /// <summary>Writes an empty shapefile (.shp, .shx, .dbf) of the kind with the text columns.</summary>
         public static void CreateShapeFile(ShapeFileType shapeType, string pathFileName, IEnumerable<DbfColumn> databaseColumns, Encoding encoding, OverwriteMode overwriteMode)
         {
-            throw _NotWritten();
+            var fields = databaseColumns.Select(c => (DbfField)new DbfCharacterField(c.ColumnName, c.Length)).ToArray();
+            using (Shapefile.OpenWrite(pathFileName, new ShapefileWriterOptions(_shapeTypes[shapeType], fields) { Encoding = encoding }))
+            {
+            }
         }
 
         public void Open()
         {
-            throw _NotWritten();
+            using (var reader = Shapefile.OpenRead(_shapePathFileName))
+            {
+                _options = new ShapefileWriterOptions(reader);
+                _features = reader.Cast<IFeature>().ToList();
+            }
         }
 
         public void BeginTransaction()
         {
-            throw _NotWritten();
+            _transaction = new List<IFeature>();
         }
 
+        /// <summary>Adds the shape with its values by column name to the transaction.</summary>
         public void AddFeature(BaseShape shape, Dictionary<string, string> columnValues)
         {
-            throw _NotWritten();
+            var attributes = new AttributesTable();
+            foreach (var columnValue in columnValues)
+            {
+                attributes.Add(columnValue.Key, columnValue.Value);
+            }
+            _transaction.Add(new NetTopologySuite.Features.Feature(shape.ToGeometry(), attributes));
         }
 
         public void CommitTransaction()
         {
-            throw _NotWritten();
+            _features.AddRange(_transaction);
+            _transaction = null;
+            using (var writer = Shapefile.OpenWrite(_shapePathFileName, _options))
+            {
+                writer.Write(_features);
+            }
         }
 
         public void Close()
         {
-            throw _NotWritten();
-        }
-
-        private static Exception _NotWritten()
-        {
-            return new NotImplementedException("ThinkGeo stand-in: shapefiles come with the export issue.");
+            _options = null;
+            _features = null;
         }
     }
 }

@@ -4,15 +4,17 @@
 // are column extended properties; a "Geometry" column holds each row's WKT and is no field; the
 // DataSet's "MapProjection" property is the project's projection, which the stand-in for the
 // setup data accessor (LANNOLOR.Welrilio.Navigator) serves; the "m_Domain" table holds the
-// domains' codes and descriptions. Rows and geometries are plain until the export issue.
+// domains' codes and descriptions. Rows are found by their "MUID"; geometries are served as WKB.
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Globalization;
 using System.Linq;
 using LANNOLOR.Welrilio.DataModule.Interface.Services;
 using LANNOLOR.Welrilio.Navigator.Interface.Services;
 using LANNOLOR.Welrilio.ProjectNodeData.Interface;
 using LANNOLOR.Welrilio.ProjectNodeData.SetupCommon;
+using NetTopologySuite.IO;
 
 namespace LANNOLOR.Welrilio.DataModule
 {
@@ -56,7 +58,31 @@ namespace LANNOLOR.Welrilio.DataModule
 
         public IDataSource DataSource
         {
-            get { throw new NotImplementedException("Host stand-in: geometries come with the export issue."); }
+            get { return new DataSource(_dataSet); }
+        }
+    }
+
+    /// <summary>The rows' MUIDs and geometries.</summary>
+    public class DataSource : IDataSource
+    {
+        private readonly DataSet _dataSet;
+
+        public DataSource(DataSet dataSet)
+        {
+            _dataSet = dataSet;
+        }
+
+        /// <summary>The table's MUIDs in row order.</summary>
+        public IList<string> GetMUIDs(string tableName)
+        {
+            return _dataSet.Tables[tableName].Rows.Cast<DataRow>().Select(row => (string)row["MUID"]).ToList();
+        }
+
+        /// <summary>The row's WKT geometry as WKB; null when it has none.</summary>
+        public byte[] GetGeometry(string tableName, string muid)
+        {
+            var wkt = MUTable.Find(_dataSet.Tables[tableName], muid)["Geometry"] as string;
+            return string.IsNullOrEmpty(wkt) ? null : new WKBWriter().Write(new WKTReader().Read(wkt));
         }
     }
 
@@ -100,12 +126,20 @@ namespace LANNOLOR.Welrilio.DataModule
         /// <summary>Every column but the geometry.</summary>
         public IColumnDefinitions Columns
         {
-            get { return new ColumnDefinitions(_table.Columns.Cast<DataColumn>().Where(c => c.ColumnName != "Geometry").ToList()); }
+            get { return new ColumnDefinitions(_Columns()); }
         }
 
+        /// <summary>The row's values as text in the order of Columns; null for an empty value.</summary>
         public IRowData GetRow(string muid)
         {
-            throw new NotImplementedException("Host stand-in: rows come with the export issue.");
+            var row = Find(_table, muid);
+            return new RowData(_Columns().Select(c => row.IsNull(c) ? null : Convert.ToString(row[c], CultureInfo.InvariantCulture)).ToArray());
+        }
+
+        /// <summary>The table's row with the MUID.</summary>
+        internal static DataRow Find(DataTable table, string muid)
+        {
+            return table.Rows.Cast<DataRow>().Single(row => (string)row["MUID"] == muid);
         }
 
         public List<string> GetDistinctStrings(string field, bool sorted)
@@ -123,12 +157,28 @@ namespace LANNOLOR.Welrilio.DataModule
             return _Distinct(field, sorted, value => value as int?);
         }
 
+        private List<DataColumn> _Columns()
+        {
+            return _table.Columns.Cast<DataColumn>().Where(c => c.ColumnName != "Geometry").ToList();
+        }
+
         /// <summary>The field's values without repeats, an empty value (null) included; in order when sorted.</summary>
         private List<T> _Distinct<T>(string field, bool sorted, Func<object, T> convert)
         {
             var values = _table.Rows.Cast<DataRow>().Select(row => convert(row[field])).Distinct();
             return (sorted ? values.OrderBy(value => value) : values).ToList();
         }
+    }
+
+    /// <summary>A row's values.</summary>
+    public class RowData : IRowData
+    {
+        public RowData(string[] data)
+        {
+            Data = data;
+        }
+
+        public string[] Data { get; private set; }
     }
 
     /// <summary>A table's columns.</summary>

@@ -1,11 +1,13 @@
 // Stand-in for the host services the module looks up (LANNOLOR.Welrilio.ProjectLoaderPFS
 // .Interface.Service, SysCommonModule, Navigator, DataModule and MapView interfaces, with the map
 // layer names) and the geometry helpers of the host's shared and editor libraries.
-using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Linq;
 using LANNOLOR.Welrilio.MapView.Interface.Constants;
 using LANNOLOR.Welrilio.ProjectNodeData.Interface;
+using NetTopologySuite.Geometries;
+using NetTopologySuite.IO;
 using ThinkGeo.MapSuite.Core;
 
 namespace LANNOLOR.Welrilio.ProjectLoaderPFS.Interface.Service
@@ -252,34 +254,37 @@ namespace LANNOLOR.Welrilio.MapView.Interface.Constants
 
 namespace LANNOLOR.Welrilio.SharedComponents
 {
-    /// <summary>Reads geometries from WKB. Plain until the export issue.</summary>
+    /// <summary>Reads geometries from WKB.</summary>
     public static class GeoAPIHelper
     {
         public static PointShape GetPointFromWKB(byte[] wellKnownBinary)
         {
-            throw new NotImplementedException("Host stand-in: WKB reading comes with the export issue.");
+            var point = (Point)new WKBReader().Read(wellKnownBinary);
+            return new PointShape(point.X, point.Y);
         }
 
+        /// <summary>The line's vertices in order.</summary>
         public static List<PointShape> GetLinePointsFromWKB(byte[] wellKnownBinary)
         {
-            throw new NotImplementedException("Host stand-in: WKB reading comes with the export issue.");
+            return new WKBReader().Read(wellKnownBinary).Coordinates.Select(c => new PointShape(c.X, c.Y)).ToList();
         }
     }
 }
 
 namespace LANNOLOR.Welrilio.DbEditorCommon.EditorControls
 {
-    /// <summary>Makes the features of network elements. Plain until the export issue.</summary>
+    /// <summary>Makes the features of network elements, each with its MUID as the shape's id.</summary>
     public static class NetworkElementSchema
     {
         public static Feature GetPointFeature(PointShape point, string muid)
         {
-            throw new NotImplementedException("Host stand-in: network features come with the export issue.");
+            point.Id = muid;
+            return new Feature(point);
         }
 
         public static Feature GetLineFeature(List<PointShape> points, string muid)
         {
-            throw new NotImplementedException("Host stand-in: network features come with the export issue.");
+            return new Feature(new LineShape(points) { Id = muid });
         }
     }
 }

@@ -868,15 +868,14 @@ namespace LANNOLOR.Welrilio.Symbology.Views.SymbologyTreeView
             string setupSpec = setupDataAccessor.GetMapProjectionString();
             if (String.IsNullOrEmpty(setupSpec) || MapProjection.IsLocal(setupSpec))
                 return;
-            // The path is split on the last backslash, so it must be a full Windows path such as
-            // the one SaveFileDialog returns. Example: "C:\out\Links.shp" gives folder "C:\out"
-            // and file "Links.prj".
-            string fileFolder = shapeFilePath.Substring(0, shapeFilePath.LastIndexOf("\\", StringComparison.Ordinal));
-            string fileName = shapeFilePath.Substring(shapeFilePath.LastIndexOf("\\", StringComparison.Ordinal) + 1).Replace(".shp", ".prj");
+            // The path is split into its folder and file name with System.IO.Path. Example:
+            // "/out/Links.shp" gives folder "/out" and file "Links.prj".
+            string fileFolder = Path.GetDirectoryName(shapeFilePath);
+            string fileName = Path.GetFileName(shapeFilePath).Replace(".shp", ".prj");
             StreamWriter strmWtr = null;
             try
             {
-                strmWtr = new StreamWriter(fileFolder + "\\" + fileName);
+                strmWtr = new StreamWriter(Path.Combine(fileFolder, fileName));
                 strmWtr.Write(setupSpec);
             }
 
@@ -888,16 +887,16 @@ namespace LANNOLOR.Welrilio.Symbology.Views.SymbologyTreeView
         }
         /// <summary>
         /// Writes a .cpg code-page file beside the .shp so readers know which encoding the DBF text
-        /// uses. The path must contain a backslash, as in _CreatePrjFile.
+        /// uses. The path is split as in _CreatePrjFile.
         /// </summary>
         private void createShapeCodePageFile(string shapeFilePath)
         {
-            string fileFolder = shapeFilePath.Substring(0, shapeFilePath.LastIndexOf("\\", StringComparison.Ordinal));
-            string fileName = shapeFilePath.Substring(shapeFilePath.LastIndexOf("\\", StringComparison.Ordinal) + 1).Replace(".shp", ".cpg");
+            string fileFolder = Path.GetDirectoryName(shapeFilePath);
+            string fileName = Path.GetFileName(shapeFilePath).Replace(".shp", ".cpg");
             StreamWriter strmWtr = null;
             try
             {
-                strmWtr = new StreamWriter(fileFolder + "\\" + fileName);
+                strmWtr = new StreamWriter(Path.Combine(fileFolder, fileName));
                 strmWtr.Write("oem");
             }
 
