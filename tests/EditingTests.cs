@@ -1,12 +1,15 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Windows.Forms;
 using LANNOLOR.MapSuite.UserControls.Symbology.Data.Interface;
+using LANNOLOR.Welrilio.Infrastructure.Interface;
 using LANNOLOR.Welrilio.ProjectLoaderPFS.Interface.SymbologyCommon;
 using LANNOLOR.Welrilio.ProjectNodeData.Interface;
 using LANNOLOR.Welrilio.Symbology.BackNodes;
 using LANNOLOR.Welrilio.Symbology.Interface.Interface;
 using LANNOLOR.Welrilio.Symbology.Views.SymbologySettingView;
+using Microsoft.Practices.CompositeUI.EventBroker;
 using Symbology.Example;
 using Xunit;
 
@@ -72,6 +75,20 @@ namespace Symbology.Tests
         }
 
         [Fact]
+        public void ANewProjectUpdateKeepsTheIconsAndClassesOfTheTree()
+        {
+            HostUi.LeftClick(_host, "Nodes");
+            HostUi.Find<ComboBox>(_host, "comboBoxSymbologyType").SelectedItem = "Unique";
+            HostUi.Find<ComboBox>(_host, "comboBoxClassifyField").SelectedItem = "Description";
+
+            var args = new OpenOrNewProjectEventArgs { RootBackNode = _host.ProjectRoot };
+            _host.RootWorkItem.EventTopics["topic://Shell/PreProjcetUpdated"].Fire(_host, args, _host.RootWorkItem, PublicationScope.Global);
+
+            Assert.Equal(3, HostUi.Node(_host, "Nodes").Nodes.Count);
+            Assert.True(HostUi.Tree(_host).ImageList.Images.ContainsKey(HostUi.Node(_host, "Pumps").ImageKey));
+        }
+
+        [Fact]
         public void BackgroundMapIsLockedToNoneWithoutAProjectionAndStoresTheChosenMap()
         {
             var local = HostUi.Start(HostUi.LocalDatabase());
@@ -93,13 +110,7 @@ namespace Symbology.Tests
         [Fact]
         public void CustomLabelsAndLegendEditorsChangeTheirNodes()
         {
-            HostUi.LeftClick(_host, "Nodes");
-            var view = (SymbologySettingView)_host.Form.ShellMdiContentWorkspace.SmartParts[0];
-            var labels = new ProjectCustomLabelCollection { NodeKeyName = "CustomLabels", NodeTitle = "Custom labels", LayerCatogary = LayerCatogary.CustomLabels };
-            view.SetBackNode(new CustomLabelsNode(null) { BackNodeProjectData = labels });
-
-            HostUi.Find<Button>(_host, "buttonAdd").PerformClick();
-            HostUi.Find<Button>(_host, "buttonAdd").PerformClick();
+            var labels = _TwoCustomLabels();
             var list = HostUi.Find<ListBox>(_host, "listBoxLegends");
             list.SelectedIndex = 0;
             HostUi.Find<TextBox>(_host, "textBoxText").Text = "Pump station";
@@ -118,9 +129,48 @@ namespace Symbology.Tests
             Assert.Equal(new object[] { "Pump station", 12F, CustomLabelType.Shape, CustomLabelCoordinate.Screen }, new object[] { label.Text, label.X, label.Type, label.Coordinate });
 
             var legendNode = new LegendNode(null);
-            view.SetBackNode(legendNode);
+            _SettingView().SetBackNode(legendNode);
             HostUi.Find<TextBox>(_host, "textBoxName").Text = "Manhole cover";
             Assert.Equal("Manhole cover", ((ProjectLegendCollection)legendNode.BackNodeProjectData).Legends[0].Name);
+        }
+
+        [Fact]
+        public void CustomLabelCoordinatesAreShownInTheCultureTheyAreReadIn()
+        {
+            var culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                var labels = _TwoCustomLabels();
+                var list = HostUi.Find<ListBox>(_host, "listBoxLegends");
+                list.SelectedIndex = 0;
+                HostUi.Find<TextBox>(_host, "tbY").Text = "12,5";
+                list.SelectedIndex = 1;
+                list.SelectedIndex = 0;
+
+                Assert.Equal(12.5F, labels.First().Y);
+                Assert.Equal("12,5", HostUi.Find<TextBox>(_host, "tbY").Text);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
+        }
+
+        private SymbologySettingView _SettingView()
+        {
+            return (SymbologySettingView)_host.Form.ShellMdiContentWorkspace.SmartParts[0];
+        }
+
+        /// <summary>The custom labels editor, shown for a new collection to which the user adds two labels.</summary>
+        private ProjectCustomLabelCollection _TwoCustomLabels()
+        {
+            HostUi.LeftClick(_host, "Nodes");
+            var labels = new ProjectCustomLabelCollection { NodeKeyName = "CustomLabels", NodeTitle = "Custom labels", LayerCatogary = LayerCatogary.CustomLabels };
+            _SettingView().SetBackNode(new CustomLabelsNode(null) { BackNodeProjectData = labels });
+            HostUi.Find<Button>(_host, "buttonAdd").PerformClick();
+            HostUi.Find<Button>(_host, "buttonAdd").PerformClick();
+            return labels;
         }
 
         private IProjectSymbologyData _Data(string title)

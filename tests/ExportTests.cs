@@ -51,10 +51,23 @@ namespace Symbology.Tests
             host.Form.Dispose();
         }
 
-        /// <summary>Exports the layer as the user would, saving it under the map layer name, and reads the features back.</summary>
-        private Feature[] _Export(Host host, string title, string mapLayerName)
+        [Fact]
+        public void AnUpperCaseExtensionAndAccentedValuesAreKept()
         {
-            var shapeFile = Path.Combine(_folder, mapLayerName + ".shp");
+            var host = HostUi.Start(HostUi.ChangedDatabase(sample => sample.Replace("Main pipe", "Hauptrohr Süd")));
+
+            var links = _Export(host, "Pipes and canals", "LinksLayer", ".SHP");
+
+            Assert.Equal("Hauptrohr Süd", links[0].Attributes["Descriptio"]);
+            Assert.StartsWith("PROJCS", File.ReadAllText(Path.Combine(_folder, "LinksLayer.prj")));
+            Assert.Equal("oem", File.ReadAllText(Path.Combine(_folder, "LinksLayer.cpg")));
+            host.Form.Dispose();
+        }
+
+        /// <summary>Exports the layer as the user would, saving it under the map layer name, and reads the features back.</summary>
+        private Feature[] _Export(Host host, string title, string mapLayerName, string extension = ".shp")
+        {
+            var shapeFile = Path.Combine(_folder, mapLayerName + extension);
             HostUi.SaveAs(shapeFile);
             HostUi.Answer("MessageBoxForm", form => HostUi.Click(form, "OK"));
             HostUi.ContextMenu(host, HostUi.Layer(host, title), "exportLayerToShapeFileToolStripMenuItem_Click");

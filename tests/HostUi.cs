@@ -133,9 +133,14 @@ namespace Symbology.Tests
         /// <summary>The sample model database with a local projection, as a file.</summary>
         public static string LocalDatabase()
         {
+            return ChangedDatabase(sample => Regex.Replace(sample, "msprop:MapProjection=\"[^\"]*\"", "msprop:MapProjection=\"LOCAL_CS[&quot;Local&quot;]\""));
+        }
+
+        /// <summary>The sample model database with a change to its text, as a file.</summary>
+        public static string ChangedDatabase(Func<string, string> change)
+        {
             var database = Path.GetTempFileName();
-            var sample = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ModelDatabase.xml"));
-            File.WriteAllText(database, Regex.Replace(sample, "msprop:MapProjection=\"[^\"]*\"", "msprop:MapProjection=\"LOCAL_CS[&quot;Local&quot;]\""));
+            File.WriteAllText(database, change(File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ModelDatabase.xml"))));
             return database;
         }
 

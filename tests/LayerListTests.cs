@@ -6,8 +6,10 @@ using LANNOLOR.MapSuite.UserControls.Symbology;
 using LANNOLOR.MapSuite.UserControls.Symbology.Data.Interface;
 using LANNOLOR.Welrilio.Infrastructure.Interface.Interface;
 using LANNOLOR.Welrilio.ProjectNodeData.SymbologyCommon;
+using LANNOLOR.Welrilio.Symbology.BackNodeBase;
 using LANNOLOR.Welrilio.Symbology.Interface.Interface;
 using LANNOLOR.Welrilio.Symbology.Interface.Services;
+using LANNOLOR.Welrilio.Symbology.Services;
 using Symbology.Example;
 using Xunit;
 
@@ -127,6 +129,17 @@ namespace Symbology.Tests
             Accessor.UpdataListBackNode("CSBoundaryOverlays", 0, ListNodeChangedAction.DownBottom, null);
             Assert.Same(rainfall, boundary.GetSubNode(13));
             Assert.Same(rainfall, HostUi.Node(_host, "Boundary Conditions").Nodes[13].Tag);
+        }
+
+        [Fact]
+        public void RemovingAGroupWithAnUnnamedLayerUnregistersAllItsLayers()
+        {
+            var boundary = HostUi.Layer(_host, "Boundary Conditions");
+            ((SymbologyBackNodeBase)boundary.GetSubNode(0)).MapLayerName = null;
+
+            ((SymbologyDataAccessor)Accessor).RemoveNodeFromDictionary(boundary);
+
+            Assert.Null(Accessor.GetBackNodeData("boundaryEvapoTransLayer"));
         }
 
         private ISymbologyBackNode _LastLayer()

@@ -69,7 +69,9 @@ namespace Symbology.Tests
                 Assert.Equal("Symbology settings", content.TabPages[0].Text);
             }
             Assert.Equal("Nodes", view.Controls.Find("labelNodeTitle", true).Single().Text);
-            Assert.IsType<SymbolSettingView>(view.Controls.Find("symbolSettingView", true).Single());
+            var editor = Assert.IsType<SymbolSettingView>(view.Controls.Find("symbolSettingView", true).Single());
+            HostUi.LeftClick(host, "Pumps");
+            Assert.True(editor.IsDisposed);
         }
 
         [Fact]

@@ -160,9 +160,10 @@ namespace LANNOLOR.Welrilio.Symbology.Services
             if (backNode != null)
             {
                 string nodeId = backNode.MapLayerName;
-                // When names collide, this removes whichever node holds the key, even if it is a
-                // different node from backNode.
-                if (_dicSymbologyNode.ContainsKey(nodeId))
+                // Nodes with a null MapLayerName are skipped, as in AddNodeToDictionary. When names
+                // collide, this removes whichever node holds the key, even if it is a different
+                // node from backNode.
+                if (nodeId != null && _dicSymbologyNode.ContainsKey(nodeId))
                 {
                     _dicSymbologyNode.Remove(nodeId);
                 }

@@ -71,9 +71,11 @@ namespace LANNOLOR.Welrilio.Symbology.UserControls
 
             // resource image must be in right order
             _imageList.Images.Add(Resources.todo_sig);
-            // The order fixes the status indexes: 0 marks a valid layer not yet selected and 1 a
-            // valid layer already selected. Setup keeps only these first two images.
+            // The order fixes the status indexes: 0 marks a valid layer not yet selected, 1 a
+            // valid layer already selected and 2 an invalid layer. Setup keeps only these first
+            // three images.
             _imageList.Images.Add(Resources.OKSign);
+            _imageList.Images.Add(SystemIcons.Warning);
 
             ImageList = _imageList;
             ImageList.ImageSize = new Size(16, 16);
@@ -172,11 +174,11 @@ namespace LANNOLOR.Welrilio.Symbology.UserControls
         public void Setup()
         {
             // remove extra images
-            if (_imageList.Images.Count > 2)
+            if (_imageList.Images.Count > 3)
             {
-                // Keyed bitmaps and samples are removed, but the two fixed status images at the
+                // Keyed bitmaps and samples are removed, but the three fixed status images at the
                 // front are kept.
-                for (int i = _imageList.Images.Count - 1; i >= 2; i--)
+                for (int i = _imageList.Images.Count - 1; i >= 3; i--)
                 {
                     _imageList.Images.RemoveAt(i);
                 }
@@ -185,6 +187,9 @@ namespace LANNOLOR.Welrilio.Symbology.UserControls
             if (_rootNode != null)
             {
                 AddRemoveTreeNodeIfNecessary(_rootNode, Nodes);
+                // Kept nodes get their icons and category sub-items back, as their images were
+                // removed above.
+                UpdateNodeRecursive(Nodes);
             }
             else
             {
@@ -822,11 +827,10 @@ namespace LANNOLOR.Welrilio.Symbology.UserControls
             else
             {
                 // Nodes without a symbology back node, such as category samples, have their
-                // checkbox hidden.
+                // checkbox hidden, and are drawn by default.
                 e.Node.HideCheckBox();
+                e.DrawDefault = true;
             }
-
-            e.DrawDefault = true;
         }
 
         protected override void WndProc(ref Message m)

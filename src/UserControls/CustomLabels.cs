@@ -66,10 +66,9 @@ namespace LANNOLOR.Welrilio.Symbology.UserControls
                     radioButtonMap.Checked = true;
                 }
 
-                // X and Y are written in invariant culture, so the decimal separator is always a
-                // period.
-                tbX.Text = currentLabel.X.ToString(CultureInfo.InvariantCulture);
-                tbY.Text = currentLabel.Y.ToString(CultureInfo.InvariantCulture);
+                // X and Y are written in the current culture too, as their handlers parse them.
+                tbX.Text = currentLabel.X.ToString(CultureInfo.CurrentCulture);
+                tbY.Text = currentLabel.Y.ToString(CultureInfo.CurrentCulture);
             }
         }
 
@@ -179,6 +178,7 @@ namespace LANNOLOR.Welrilio.Symbology.UserControls
                 {
                     ControlChanged(() => { currentLabel.Font = dialog.Font; });
                 }
+                dialog.Dispose();
             }
         }
 

@@ -132,9 +132,11 @@ namespace LANNOLOR.Welrilio.Symbology.Views.SymbologySettingView
 
         private void _SetupUI(ISymbologyUIControlData basicSymbol)
         {
-            // Clears the old editor before building a new one. When the data matches no known
-            // interface, the panel stays empty and _subControl stays null, so every later "is"
-            // check on it fails quietly.
+            // Clears and disposes the old editor before building a new one. When the data matches
+            // no known interface, the panel stays empty and _subControl stays null, so every later
+            // "is" check on it fails quietly.
+            if (_subControl != null)
+                _subControl.Dispose();
             panelContainer.Controls.Clear();
             _subControl = null;
 

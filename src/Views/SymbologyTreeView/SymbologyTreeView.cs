@@ -715,10 +715,11 @@ namespace LANNOLOR.Welrilio.Symbology.Views.SymbologyTreeView
                             IImageLayerSymbology imageLayerSetting = symbologySetting as IImageLayerSymbology;
                             if (imageLayerSetting == null) return;
                             string dynamicKey = string.Format("{0}",Guid.NewGuid());
-                            // The file is opened only to read its format. The image object is
-                            // never disposed, so the file can stay locked until it is collected.
+                            // The file is opened only to read its format; the image is then
+                            // disposed, so the file is not kept locked.
                             Image factImage = Image.FromFile(imageLayerSetting.FileName);
                             ImageFormat factImageFormat = factImage.RawFormat;
+                            factImage.Dispose();
                             var symbologyImageLayerNode = new SymbologyImageLayerNode(backNodeTreeViewSymbology.RootNode , imageLayerSetting.FileName , factImageFormat , dynamicKey)
                             {
                                 LayerCatogary = LayerCatogary.SystemImageLayer,
@@ -871,7 +872,7 @@ namespace LANNOLOR.Welrilio.Symbology.Views.SymbologyTreeView
             // The path is split into its folder and file name with System.IO.Path. Example:
             // "/out/Links.shp" gives folder "/out" and file "Links.prj".
             string fileFolder = Path.GetDirectoryName(shapeFilePath);
-            string fileName = Path.GetFileName(shapeFilePath).Replace(".shp", ".prj");
+            string fileName = Path.ChangeExtension(Path.GetFileName(shapeFilePath), ".prj");
             StreamWriter strmWtr = null;
             try
             {
@@ -892,7 +893,7 @@ namespace LANNOLOR.Welrilio.Symbology.Views.SymbologyTreeView
         private void createShapeCodePageFile(string shapeFilePath)
         {
             string fileFolder = Path.GetDirectoryName(shapeFilePath);
-            string fileName = Path.GetFileName(shapeFilePath).Replace(".shp", ".cpg");
+            string fileName = Path.ChangeExtension(Path.GetFileName(shapeFilePath), ".cpg");
             StreamWriter strmWtr = null;
             try
             {
@@ -1082,7 +1083,7 @@ namespace LANNOLOR.Welrilio.Symbology.Views.SymbologyTreeView
                             // OverwriteMode.Overwrite replaces any existing shapefile at the
                             // chosen path. The save dialog is the only place the user confirms the
                             // name.
-                            ShapeFileFeatureSource.CreateShapeFile(shapeFileType, fileName, columns, Encoding.ASCII, OverwriteMode.Overwrite);
+                            ShapeFileFeatureSource.CreateShapeFile(shapeFileType, fileName, columns, Encoding.GetEncoding(System.Globalization.CultureInfo.CurrentCulture.TextInfo.OEMCodePage), OverwriteMode.Overwrite);
                             var shapeSource = new ShapeFileFeatureSource(fileName, ShapeFileReadWriteMode.ReadWrite);
                             shapeSource.Open();
                             // All AddFeature calls are buffered in one transaction and written at
@@ -1123,12 +1124,10 @@ namespace LANNOLOR.Welrilio.Symbology.Views.SymbologyTreeView
                             // projection is local.
                             _CreatePrjFile(fileName);
                             createShapeCodePageFile(fileName);
+                            MessageBox.Show("Export shape files successfully.", "MIKE URBAN", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                         }
                     }
                 }
-                // This runs even when no feature node was selected or the table was not found, so
-                // success is reported without an export having happened.
-                MessageBox.Show("Export shape files successfully.", "MIKE URBAN", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
             }
             catch (Exception ex)
             {
