@@ -304,16 +304,16 @@ namespace LANNOLOR.Welrilio.Symbology.BackNodeBase
                     projData = polylineProperty;
                     break;
                 case FeatureStyleType.Polygon:
-                    var pondProperty = new ProjectBasicPolygonProperty() { SymbolField = "Area", LabelField = "Area" };
-                    pondProperty.PolygonStyles.Add(SymbologyOption.WaterCapacity, _NewDefaultPolygonStyle());
+                    var polygonProperty = new ProjectBasicPolygonProperty() { SymbolField = "Area", LabelField = "Area" };
+                    polygonProperty.PolygonStyles.Add(SymbologyOption.WaterCapacity, _NewDefaultPolygonStyle());
                     // Area layers never get an Inflow style, even on non-boundary nodes. Looking
                     // up Inflow here through _GetCurrentFeatureStyle returns null.
                     if (!IsBoundaryNode)
                     {
-                        pondProperty.PolygonStyles.Add(SymbologyOption.OutFlow, _NewDefaultPolygonStyle());
-                        pondProperty.PolygonStyles.Add(SymbologyOption.Expression, _NewDefaultPolygonStyle());
+                        polygonProperty.PolygonStyles.Add(SymbologyOption.OutFlow, _NewDefaultPolygonStyle());
+                        polygonProperty.PolygonStyles.Add(SymbologyOption.Expression, _NewDefaultPolygonStyle());
                     }
-                    projData = pondProperty;
+                    projData = polygonProperty;
                     break;
             }
             if (projData != null)

@@ -158,7 +158,7 @@ namespace LANNOLOR.Welrilio.Symbology.BackNodes
 
             // This one action is shared by the pumps, weirs, valves and orifices nodes, so editing
             // it restyles all four structure layers together.
-            Action<IProjectData> action = (x) =>
+            Action<IProjectData> actionStructure = (x) =>
                 {
                     var lData = x as ProjectBasicPolylineProperty;
                     if (lData != null)
@@ -172,24 +172,24 @@ namespace LANNOLOR.Welrilio.Symbology.BackNodes
                         }
                     }
                 };
-            var pumpsNode = new SymbologyFeatureNode(this, "Pumps", "PumpsLayer", false, action)
+            var pumpsNode = new SymbologyFeatureNode(this, "Pumps", "PumpsLayer", false, actionStructure)
             { LayerCatogary = LayerCatogary.CSBasicGISLayers };
             // This runs after construction, so it depends on the node already holding its project
             // data. The image is applied on top of the styles set by the action.
             SetStructureImage(pumpsNode, "MOUSE_Pumps");
             dict.Add("PumpsLayer", pumpsNode);
 
-            var weirsNode = new SymbologyFeatureNode(this, "Weirs", "WeirsLayer", false, action)
+            var weirsNode = new SymbologyFeatureNode(this, "Weirs", "WeirsLayer", false, actionStructure)
             { LayerCatogary = LayerCatogary.CSBasicGISLayers };
             SetStructureImage(weirsNode, "MOUSE_Weirs");
             dict.Add("WeirsLayer", weirsNode);
 
-            var valvesNode = new SymbologyFeatureNode(this, "Valves", "ValvesLayer", false, action)
+            var valvesNode = new SymbologyFeatureNode(this, "Valves", "ValvesLayer", false, actionStructure)
             { LayerCatogary = LayerCatogary.CSBasicGISLayers };
             SetStructureImage(valvesNode, "MOUSE_Valves");
             dict.Add("ValvesLayer", valvesNode);
 
-            var orificesNode = new SymbologyFeatureNode(this, "Orifices", "OrificesLayer", false, action)
+            var orificesNode = new SymbologyFeatureNode(this, "Orifices", "OrificesLayer", false, actionStructure)
             { LayerCatogary = LayerCatogary.CSBasicGISLayers };
             SetStructureImage(orificesNode, "MOUSE_Orifices");
             dict.Add("OrificesLayer", orificesNode);
@@ -265,7 +265,7 @@ namespace LANNOLOR.Welrilio.Symbology.BackNodes
                 };
             // Line overlays (link inflow and link exfiltration) are drawn orange and 3 pixels
             // thick.
-            Action<IProjectData> action2 = (x) =>
+            Action<IProjectData> actionLineBoundary = (x) =>
                 {
                     var lData = x as ProjectBasicPolylineProperty;
                     if (lData != null)
@@ -280,7 +280,7 @@ namespace LANNOLOR.Welrilio.Symbology.BackNodes
                 };
             // Polygon overlays (rainfall, evapo-transpiration, air temperature and catchment
             // discharge) are filled yellow.
-            Action<IProjectData> action3 = (x) =>
+            Action<IProjectData> actionPolygonBoundary = (x) =>
             {
                 var pData = x as ProjectBasicPolygonProperty;
                 if (pData != null)
@@ -303,49 +303,49 @@ namespace LANNOLOR.Welrilio.Symbology.BackNodes
             // The boundary layers are parented to cSBoundaryNode, not to this root, which is what
             // lets InitBackNodeTree nest them under the group. The single variable is reused, and
             // each instance is added to the dictionary before it is reassigned.
-            var rainfallnode = new SymbologyFeatureNode(cSBoundaryNode, "Rainfall", "boundaryRainfallLayer", true, action3) { IsVisible = false, LayerCatogary = LayerCatogary.BoundaryConditionOverlays };
-            dict.Add("boundaryRainfallLayer", rainfallnode);
+            var boundaryNode = new SymbologyFeatureNode(cSBoundaryNode, "Rainfall", "boundaryRainfallLayer", true, actionPolygonBoundary) { IsVisible = false, LayerCatogary = LayerCatogary.BoundaryConditionOverlays };
+            dict.Add("boundaryRainfallLayer", boundaryNode);
 
-            rainfallnode = new SymbologyFeatureNode(cSBoundaryNode, "Evapo-Transpiration", "boundaryEvapoTransLayer", true, action3) { IsVisible = false, LayerCatogary = LayerCatogary.BoundaryConditionOverlays };
-            dict.Add("boundaryEvapoTransLayer", rainfallnode);
+            boundaryNode = new SymbologyFeatureNode(cSBoundaryNode, "Evapo-Transpiration", "boundaryEvapoTransLayer", true, actionPolygonBoundary) { IsVisible = false, LayerCatogary = LayerCatogary.BoundaryConditionOverlays };
+            dict.Add("boundaryEvapoTransLayer", boundaryNode);
 
-            rainfallnode = new SymbologyFeatureNode(cSBoundaryNode, "Air Temperature", "boundaryAirTempLayer", true, action3) { IsVisible = false, LayerCatogary = LayerCatogary.BoundaryConditionOverlays };
-            dict.Add("boundaryAirTempLayer", rainfallnode);
+            boundaryNode = new SymbologyFeatureNode(cSBoundaryNode, "Air Temperature", "boundaryAirTempLayer", true, actionPolygonBoundary) { IsVisible = false, LayerCatogary = LayerCatogary.BoundaryConditionOverlays };
+            dict.Add("boundaryAirTempLayer", boundaryNode);
 
-            rainfallnode = new SymbologyFeatureNode(cSBoundaryNode, "Catchment discharge", "boundaryCatchDischargeLayer", true, action3) { IsVisible = false, LayerCatogary = LayerCatogary.BoundaryConditionOverlays };
-            dict.Add("boundaryCatchDischargeLayer", rainfallnode);
+            boundaryNode = new SymbologyFeatureNode(cSBoundaryNode, "Catchment discharge", "boundaryCatchDischargeLayer", true, actionPolygonBoundary) { IsVisible = false, LayerCatogary = LayerCatogary.BoundaryConditionOverlays };
+            dict.Add("boundaryCatchDischargeLayer", boundaryNode);
 
-            rainfallnode = new SymbologyFeatureNode(cSBoundaryNode, "Catchment discharge per area", "boundaryCatchDischgAreaLayer", true, action3) { IsVisible = false, LayerCatogary = LayerCatogary.BoundaryConditionOverlays };
-            dict.Add("boundaryCatchDischgAreaLayer", rainfallnode);
+            boundaryNode = new SymbologyFeatureNode(cSBoundaryNode, "Catchment discharge per area", "boundaryCatchDischgAreaLayer", true, actionPolygonBoundary) { IsVisible = false, LayerCatogary = LayerCatogary.BoundaryConditionOverlays };
+            dict.Add("boundaryCatchDischgAreaLayer", boundaryNode);
 
-            rainfallnode = new SymbologyFeatureNode(cSBoundaryNode, "Catchment discharge per PE", "boundaryCatchDischgPELayer", true, action3) { IsVisible = false, LayerCatogary = LayerCatogary.BoundaryConditionOverlays };
-            dict.Add("boundaryCatchDischgPELayer", rainfallnode);
-
-
-            rainfallnode = new SymbologyFeatureNode(cSBoundaryNode, "Load point discharge", "boundaryLoadPointDischarge", true, actionBoundary) { IsVisible = false, LayerCatogary = LayerCatogary.BoundaryConditionOverlays };
-            dict.Add("boundaryLoadPointDischarge", rainfallnode);
-
-            rainfallnode = new SymbologyFeatureNode(cSBoundaryNode, "Load point discharge per unit", "boundaryLoadPointDischargePerUnit", true, actionBoundary) { IsVisible = false, LayerCatogary = LayerCatogary.BoundaryConditionOverlays };
-            dict.Add("boundaryLoadPointDischargePerUnit", rainfallnode);
+            boundaryNode = new SymbologyFeatureNode(cSBoundaryNode, "Catchment discharge per PE", "boundaryCatchDischgPELayer", true, actionPolygonBoundary) { IsVisible = false, LayerCatogary = LayerCatogary.BoundaryConditionOverlays };
+            dict.Add("boundaryCatchDischgPELayer", boundaryNode);
 
 
-            rainfallnode = new SymbologyFeatureNode(cSBoundaryNode, "Inflow to Node", "boundaryInflowToNodeLayer", true, actionBoundary) { IsVisible = false, LayerCatogary = LayerCatogary.BoundaryConditionOverlays };
-            dict.Add("boundaryInflowToNodeLayer", rainfallnode);
+            boundaryNode = new SymbologyFeatureNode(cSBoundaryNode, "Load point discharge", "boundaryLoadPointDischarge", true, actionBoundary) { IsVisible = false, LayerCatogary = LayerCatogary.BoundaryConditionOverlays };
+            dict.Add("boundaryLoadPointDischarge", boundaryNode);
 
-            rainfallnode = new SymbologyFeatureNode(cSBoundaryNode, "Inflow to Link", "boundaryInflowToLinkLayer", true, action2) { IsVisible = false, LayerCatogary = LayerCatogary.BoundaryConditionOverlays };
-            dict.Add("boundaryInflowToLinkLayer", rainfallnode);
+            boundaryNode = new SymbologyFeatureNode(cSBoundaryNode, "Load point discharge per unit", "boundaryLoadPointDischargePerUnit", true, actionBoundary) { IsVisible = false, LayerCatogary = LayerCatogary.BoundaryConditionOverlays };
+            dict.Add("boundaryLoadPointDischargePerUnit", boundaryNode);
 
-            rainfallnode = new SymbologyFeatureNode(cSBoundaryNode, "Inflow from result file", "boundaryInflowFromResultLayer", true, actionBoundary) { IsVisible = false, LayerCatogary = LayerCatogary.BoundaryConditionOverlays };
-            dict.Add("boundaryInflowFromResultLayer", rainfallnode);
 
-            rainfallnode = new SymbologyFeatureNode(cSBoundaryNode, "Outlet water level", "boundaryOutletWLLayer", true, actionBoundary) { IsVisible = false, LayerCatogary = LayerCatogary.BoundaryConditionOverlays };
-            dict.Add("boundaryOutletWLLayer", rainfallnode);
+            boundaryNode = new SymbologyFeatureNode(cSBoundaryNode, "Inflow to Node", "boundaryInflowToNodeLayer", true, actionBoundary) { IsVisible = false, LayerCatogary = LayerCatogary.BoundaryConditionOverlays };
+            dict.Add("boundaryInflowToNodeLayer", boundaryNode);
 
-            rainfallnode = new SymbologyFeatureNode(cSBoundaryNode, "Exfiltration from node", "boundaryExfiltrationFromNodeLayer", true, actionBoundary) { IsVisible = false, LayerCatogary = LayerCatogary.BoundaryConditionOverlays };
-            dict.Add("boundaryExfiltrationFromNodeLayer", rainfallnode);
+            boundaryNode = new SymbologyFeatureNode(cSBoundaryNode, "Inflow to Link", "boundaryInflowToLinkLayer", true, actionLineBoundary) { IsVisible = false, LayerCatogary = LayerCatogary.BoundaryConditionOverlays };
+            dict.Add("boundaryInflowToLinkLayer", boundaryNode);
 
-            rainfallnode = new SymbologyFeatureNode(cSBoundaryNode, "Exfiltration from link", "boundaryExfiltrationFromLinkLayer", true, action2) { IsVisible = false, LayerCatogary = LayerCatogary.BoundaryConditionOverlays };
-            dict.Add("boundaryExfiltrationFromLinkLayer", rainfallnode);
+            boundaryNode = new SymbologyFeatureNode(cSBoundaryNode, "Inflow from result file", "boundaryInflowFromResultLayer", true, actionBoundary) { IsVisible = false, LayerCatogary = LayerCatogary.BoundaryConditionOverlays };
+            dict.Add("boundaryInflowFromResultLayer", boundaryNode);
+
+            boundaryNode = new SymbologyFeatureNode(cSBoundaryNode, "Outlet water level", "boundaryOutletWLLayer", true, actionBoundary) { IsVisible = false, LayerCatogary = LayerCatogary.BoundaryConditionOverlays };
+            dict.Add("boundaryOutletWLLayer", boundaryNode);
+
+            boundaryNode = new SymbologyFeatureNode(cSBoundaryNode, "Exfiltration from node", "boundaryExfiltrationFromNodeLayer", true, actionBoundary) { IsVisible = false, LayerCatogary = LayerCatogary.BoundaryConditionOverlays };
+            dict.Add("boundaryExfiltrationFromNodeLayer", boundaryNode);
+
+            boundaryNode = new SymbologyFeatureNode(cSBoundaryNode, "Exfiltration from link", "boundaryExfiltrationFromLinkLayer", true, actionLineBoundary) { IsVisible = false, LayerCatogary = LayerCatogary.BoundaryConditionOverlays };
+            dict.Add("boundaryExfiltrationFromLinkLayer", boundaryNode);
 
 
             return dict;
@@ -460,20 +460,20 @@ namespace LANNOLOR.Welrilio.Symbology.BackNodes
                                 // Falls back to a generic title when the caller passes none or an
                                 // empty one. For example, a null nodeTitle for a node layer gives
                                 // the title "Node".
-                                var nodeTitle2 = string.IsNullOrEmpty(nodeTitle) ? "Node" : nodeTitle;
-                                subNode = new SymbologyFeatureNode(parentNode, nodeTitle2, mapLayerName, false);
+                                var localNodeTitle = string.IsNullOrEmpty(nodeTitle) ? "Node" : nodeTitle;
+                                subNode = new SymbologyFeatureNode(parentNode, localNodeTitle, mapLayerName, false);
                             }
                             break;
                         case FeatureStyleType.Link:
                             {
-                                var nodeTitle2 = string.IsNullOrEmpty(nodeTitle) ? "Link" : nodeTitle;
-                                subNode = new SymbologyFeatureNode(parentNode, nodeTitle2, mapLayerName, false);
+                                var localNodeTitle = string.IsNullOrEmpty(nodeTitle) ? "Link" : nodeTitle;
+                                subNode = new SymbologyFeatureNode(parentNode, localNodeTitle, mapLayerName, false);
                             }
                             break;
                         case FeatureStyleType.Catchment:
                             {
-                                var nodeTitle2 = string.IsNullOrEmpty(nodeTitle) ? "Catchment" : nodeTitle;
-                                subNode = new SymbologyFeatureNode(parentNode, nodeTitle2, mapLayerName, false);
+                                var localNodeTitle = string.IsNullOrEmpty(nodeTitle) ? "Catchment" : nodeTitle;
+                                subNode = new SymbologyFeatureNode(parentNode, localNodeTitle, mapLayerName, false);
                             }
                             break;
                     }

@@ -237,11 +237,11 @@ namespace LANNOLOR.Welrilio.Symbology.Services
             // A fresh GUID per call means adding the same shapefile path twice still yields two
             // separate layers.
             string guid = $"{Guid.NewGuid()}";
-            SymbologyFeatureFileLayerNode sho = new SymbologyFeatureFileLayerNode(_rootNode, shapeFilePath, guid)
+            SymbologyFeatureFileLayerNode shapeFileNode = new SymbologyFeatureFileLayerNode(_rootNode, shapeFilePath, guid)
             {
                 LayerCatogary = LayerCatogary.Shapefile
             };
-            var baseData = sho.BackNodeProjectData as IFeatureFileLayerSymbology;
+            var baseData = shapeFileNode.BackNodeProjectData as IFeatureFileLayerSymbology;
             if (baseData != null)
             {
                 baseData.FileName = shapeFilePath;
@@ -257,11 +257,11 @@ namespace LANNOLOR.Welrilio.Symbology.Services
 
             // The new layer is appended at the end of the root's sub-nodes (index equals the
             // current count), so it takes the last place in GetLayerOrder's result.
-            listRootNode.UpdateListBackNode(listRootNode.GetSubNodeCount(), ListNodeChangedAction.InsertNode, new object[] { sho });
+            listRootNode.UpdateListBackNode(listRootNode.GetSubNodeCount(), ListNodeChangedAction.InsertNode, new object[] { shapeFileNode });
             // Registered after insertion so the node and any sub-nodes can be found by
             // MapLayerName in GetBackNodeData and UpdateBackNode.
-            AddNodeToDictionary(sho);
-            dicNodeData.Add(sho.MapLayerName, sho.BackNodeProjectData);
+            AddNodeToDictionary(shapeFileNode);
+            dicNodeData.Add(shapeFileNode.MapLayerName, shapeFileNode.BackNodeProjectData);
 
             try
             {

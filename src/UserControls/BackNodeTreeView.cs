@@ -439,12 +439,12 @@ namespace LANNOLOR.Welrilio.Symbology.UserControls
                 return;
 
             // append sub-tree items for Categorized settings
-            var symbologyFeatureNode = parentBackNode.BackNodeProjectData as ISymbologyBasicOptionScope;
+            var optionScope = parentBackNode.BackNodeProjectData as ISymbologyBasicOptionScope;
 
-            if (symbologyFeatureNode == null)
+            if (optionScope == null)
                 return;
 
-            switch(symbologyFeatureNode.SymbologyType)
+            switch(optionScope.SymbologyType)
             {
                 // A simple symbology has no categories to list.
                 case SymbologyOption.Simple:
@@ -459,7 +459,7 @@ namespace LANNOLOR.Welrilio.Symbology.UserControls
                         {
                             // Only settings of the currently chosen symbology type are shown.
                             // Settings kept for other types stay hidden.
-                            if (setting.SymbolType != symbologyFeatureNode.SymbologyType)
+                            if (setting.SymbolType != optionScope.SymbologyType)
                                 continue;
 
                             // Category nodes carry no Tag. OnDrawNode hides their checkbox, and

@@ -99,12 +99,12 @@ namespace LANNOLOR.Welrilio.Symbology.WDBackNode
                 {
                     foreach (var kvp in style.PolylineStyles)
                     {
-                        // Although named as a point style, this is a polyline style, and only its
-                        // colour and thickness are set; the dash style keeps its current value.
-                        var pointStyle = kvp.Value;
+                        // Only the colour and thickness are set; the dash style keeps its current
+                        // value.
+                        var polylineStyle = kvp.Value;
 
-                        pointStyle.FillColor = ThinkGeo.MapSuite.Core.GeoColor.StandardColors.Firebrick.ToColor();
-                        pointStyle.LineThickness = 2f;
+                        polylineStyle.FillColor = ThinkGeo.MapSuite.Core.GeoColor.StandardColors.Firebrick.ToColor();
+                        polylineStyle.LineThickness = 2f;
                     }
                 }
             })
@@ -120,10 +120,10 @@ namespace LANNOLOR.Welrilio.Symbology.WDBackNode
                 {
                     foreach (var kvp in style.PolylineStyles)
                     {
-                        var pointStyle = kvp.Value;
+                        var polylineStyle = kvp.Value;
 
-                        pointStyle.FillColor = ThinkGeo.MapSuite.Core.GeoColor.StandardColors.Firebrick.ToColor();
-                        pointStyle.LineThickness = 2f;
+                        polylineStyle.FillColor = ThinkGeo.MapSuite.Core.GeoColor.StandardColors.Firebrick.ToColor();
+                        polylineStyle.LineThickness = 2f;
                     }
                 }
             })
@@ -140,11 +140,11 @@ namespace LANNOLOR.Welrilio.Symbology.WDBackNode
                 {
                     foreach (var kvp in style.PolylineStyles)
                     {
-                        var pointStyle = kvp.Value;
+                        var polylineStyle = kvp.Value;
 
-                        pointStyle.FillColor = ThinkGeo.MapSuite.Core.GeoColor.StandardColors.SlateGray.ToColor();
-                        pointStyle.LineStyle = ThinkGeo.MapSuite.Core.LineDashStyle.Solid;
-                        pointStyle.LineThickness = 2f;
+                        polylineStyle.FillColor = ThinkGeo.MapSuite.Core.GeoColor.StandardColors.SlateGray.ToColor();
+                        polylineStyle.LineStyle = ThinkGeo.MapSuite.Core.LineDashStyle.Solid;
+                        polylineStyle.LineThickness = 2f;
                     }
                 }
             });
@@ -173,10 +173,10 @@ namespace LANNOLOR.Welrilio.Symbology.WDBackNode
                 {
                     foreach (var kvp in style.PolylineStyles)
                     {
-                        var pointStyle = kvp.Value;
+                        var polylineStyle = kvp.Value;
 
-                        pointStyle.FillColor = ThinkGeo.MapSuite.Core.GeoColor.StandardColors.Firebrick.ToColor();
-                        pointStyle.LineThickness = 2f;
+                        polylineStyle.FillColor = ThinkGeo.MapSuite.Core.GeoColor.StandardColors.Firebrick.ToColor();
+                        polylineStyle.LineThickness = 2f;
                     }
                 }
             })
@@ -273,10 +273,10 @@ namespace LANNOLOR.Welrilio.Symbology.WDBackNode
                 case LayerCatogary.MemoryLayer:
                     // System and memory layers are told apart by geometry kind only, so the layer
                     // name must be one the name-to-type lookup knows.
-                    var featrueType = MapLayerNames.GetFeatureTypeByMapLayerName(mapLayerName);
+                    var featureType = MapLayerNames.GetFeatureTypeByMapLayerName(mapLayerName);
 
                     // Any geometry kind other than point, line or polygon leaves backNode null.
-                    switch (featrueType)
+                    switch (featureType)
                     {
                         case FeatureStyleType.Point:
                             // Without a saved title, the fallback follows geometry: points become

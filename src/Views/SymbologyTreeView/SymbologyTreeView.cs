@@ -596,15 +596,15 @@ namespace LANNOLOR.Welrilio.Symbology.Views.SymbologyTreeView
             TreeViewHitTestInfo hit = backNodeTreeViewSymbology.HitTest(p);
             TreeNode dest = backNodeTreeViewSymbology.GetNodeAt(p);
 
-            TreeNode newNode = ((TreeNode)e.Data.GetData(typeof(TreeNode)));
+            TreeNode draggedNode = ((TreeNode)e.Data.GetData(typeof(TreeNode)));
 
-            if (newNode != null && dest != null && !newNode.Equals(dest))
+            if (draggedNode != null && dest != null && !draggedNode.Equals(dest))
             {
                 ISymbologyBackNode destBackNode = dest.Tag as ISymbologyBackNode;
-                ISymbologyBackNode sourceBackNode = newNode.Tag as ISymbologyBackNode;
+                ISymbologyBackNode sourceBackNode = draggedNode.Tag as ISymbologyBackNode;
                 if (destBackNode != null && 
                     sourceBackNode != null && 
-                    dest.Parent == newNode.Parent)
+                    dest.Parent == draggedNode.Parent)
                 {//only allow sibling to move
                     _presenter.UpdateListBackNode(sourceBackNode, ListNodeChangedAction.SelfDefinedPlace, new object[] { (IBackNode)dest.Tag });
                     backNodeTreeViewSymbology.SelectedBackNode = sourceBackNode;
@@ -953,23 +953,23 @@ namespace LANNOLOR.Welrilio.Symbology.Views.SymbologyTreeView
         /// </summary>
         private string _AdjustKey(string key)
         {
-            var cc=key.ToCharArray();
-            var nc=new char[10];
-            nc[0] = cc[0];
-            nc[1] = cc[1];
-            nc[2] = cc[2];
-            nc[3] = nc[4] = nc[5] = 'x';
-            nc[0] = cc[key.Length-10];
-            nc[1] = cc[key.Length - 9];
-            nc[2] = cc[key.Length - 8];
-            nc[3] = cc[key.Length - 7];
-            nc[4] = cc[key.Length - 6];
-            nc[5] = cc[key.Length - 5];
-            nc[6] = cc[key.Length - 4];
-            nc[7] = cc[key.Length - 3];
-            nc[8] = cc[key.Length - 2];
-            nc[9] = cc[key.Length - 1];
-            return new String(nc);
+            var keyChars=key.ToCharArray();
+            var adjustedChars=new char[10];
+            adjustedChars[0] = keyChars[0];
+            adjustedChars[1] = keyChars[1];
+            adjustedChars[2] = keyChars[2];
+            adjustedChars[3] = adjustedChars[4] = adjustedChars[5] = 'x';
+            adjustedChars[0] = keyChars[key.Length-10];
+            adjustedChars[1] = keyChars[key.Length - 9];
+            adjustedChars[2] = keyChars[key.Length - 8];
+            adjustedChars[3] = keyChars[key.Length - 7];
+            adjustedChars[4] = keyChars[key.Length - 6];
+            adjustedChars[5] = keyChars[key.Length - 5];
+            adjustedChars[6] = keyChars[key.Length - 4];
+            adjustedChars[7] = keyChars[key.Length - 3];
+            adjustedChars[8] = keyChars[key.Length - 2];
+            adjustedChars[9] = keyChars[key.Length - 1];
+            return new String(adjustedChars);
         }
 
         /// <summary>
@@ -1064,12 +1064,12 @@ namespace LANNOLOR.Welrilio.Symbology.Views.SymbologyTreeView
                 if (symbologyFeatureNode != null)
                 {
 
-                    SaveFileDialog d=new SaveFileDialog {Filter = "Shape Files (*.shp)|*.shp" ,FileName =  symbologyFeatureNode.MapLayerName};
-                    if (d.ShowDialog() != DialogResult.OK)
+                    SaveFileDialog dialog=new SaveFileDialog {Filter = "Shape Files (*.shp)|*.shp" ,FileName =  symbologyFeatureNode.MapLayerName};
+                    if (dialog.ShowDialog() != DialogResult.OK)
                     {
                         return;
                     }
-                    string fileName = d.FileName;
+                    string fileName = dialog.FileName;
                     IMapViewLayers mapViewLayer = _presenter.WorkItem.Services.Get<IMapViewLayers>();
                     if (mapViewLayer != null)
                     {
@@ -1091,29 +1091,29 @@ namespace LANNOLOR.Welrilio.Symbology.Views.SymbologyTreeView
                             // with no features.
                             shapeSource.BeginTransaction();
                             var dataSource = dataTableContainer.DataSource;
-                            var MUIDs = dataSource.GetMUIDs(tablename);
-                            foreach (var mIUD in MUIDs)
+                            var muids = dataSource.GetMUIDs(tablename);
+                            foreach (var muid in muids)
                             {
-                                var wkbs = dataSource.GetGeometry(tablename, mIUD);
+                                var wkb = dataSource.GetGeometry(tablename, muid);
                                 
-                                if (wkbs!=null)
+                                if (wkb!=null)
                                 {
                                     if (shapeFileType==ShapeFileType.Point)
                                     {
-                                        var p = LANNOLOR.Welrilio.SharedComponents.GeoAPIHelper.GetPointFromWKB(wkbs);
-                                        var pointFeature= LANNOLOR.Welrilio.DbEditorCommon.EditorControls.NetworkElementSchema.GetPointFeature(p, mIUD);
-                                        shapeSource.AddFeature(pointFeature.GetShape() , _GetFeatureColumnValue(table, mIUD));
+                                        var p = LANNOLOR.Welrilio.SharedComponents.GeoAPIHelper.GetPointFromWKB(wkb);
+                                        var pointFeature= LANNOLOR.Welrilio.DbEditorCommon.EditorControls.NetworkElementSchema.GetPointFeature(p, muid);
+                                        shapeSource.AddFeature(pointFeature.GetShape() , _GetFeatureColumnValue(table, muid));
 
                                     }
                                     else if (shapeFileType == ShapeFileType.Polyline )
                                     {
-                                        var points = LANNOLOR.Welrilio.SharedComponents.GeoAPIHelper.GetLinePointsFromWKB(wkbs);
-                                        var lineFeature = LANNOLOR.Welrilio.DbEditorCommon.EditorControls.NetworkElementSchema.GetLineFeature(points, mIUD);
-                                        shapeSource.AddFeature(lineFeature.GetShape(), _GetFeatureColumnValue(table, mIUD));
+                                        var points = LANNOLOR.Welrilio.SharedComponents.GeoAPIHelper.GetLinePointsFromWKB(wkb);
+                                        var lineFeature = LANNOLOR.Welrilio.DbEditorCommon.EditorControls.NetworkElementSchema.GetLineFeature(points, muid);
+                                        shapeSource.AddFeature(lineFeature.GetShape(), _GetFeatureColumnValue(table, muid));
                                     }else if (shapeFileType == ShapeFileType.Polygon)
                                     {
-                                        Feature polygonFeature=GetPolygonFeature(wkbs,mIUD);
-                                        shapeSource.AddFeature(polygonFeature.GetShape(), _GetFeatureColumnValue(table, mIUD));
+                                        Feature polygonFeature=GetPolygonFeature(wkb,muid);
+                                        shapeSource.AddFeature(polygonFeature.GetShape(), _GetFeatureColumnValue(table, muid));
                                     }
                                 }
                             }
