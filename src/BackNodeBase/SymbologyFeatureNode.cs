@@ -467,7 +467,7 @@ namespace LANNOLOR.Welrilio.Symbology.BackNodeBase
         public static Color ToColor(this GeoColor geoColor)
         {
             // Copies the alpha, red, green and blue parts one to one into a System.Drawing color.
-            return Color.FromArgb((int) (geoColor.AlphaComponent), geoColor.RedComponent, geoColor.GreenComponent, geoColor.BlueComponent);
+            return Color.FromArgb(geoColor.AlphaComponent, geoColor.RedComponent, geoColor.GreenComponent, geoColor.BlueComponent);
         }
     }
 }

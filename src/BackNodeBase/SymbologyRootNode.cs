@@ -72,17 +72,15 @@ namespace LANNOLOR.Welrilio.Symbology.BackNodeBase
                     //Add default base node
                     var modelNode = layerNameMapSymbologyDic[layerNameCatogary.Key];
                     //add base node
-                    Children.Add(modelNode as IBackNode);
+                    Children.Add(modelNode);
                     //adde sub node
                     foreach (var keyValuePair in layerNameMapSymbologyDic)
                     {
                         // Only entries whose ParentNode is this layer node are attached, so a
                         // deeper grandchild is reached only through its own parent's setup.
-                        if (((IBackNode)keyValuePair.Value).ParentNode == modelNode)
+                        if (keyValuePair.Value.ParentNode == modelNode)
                         {
-                            // ReSharper disable SuspiciousTypeConversion.Global
-                            ((IBackNode) modelNode).AddSubNode((IBackNode) keyValuePair.Value);
-                            // ReSharper restore SuspiciousTypeConversion.Global
+                            modelNode.AddSubNode(keyValuePair.Value);
                         }
                     }
                 }
@@ -104,7 +102,6 @@ namespace LANNOLOR.Welrilio.Symbology.BackNodeBase
             }
             for (int i = 0; i < backNode.GetSubNodeCount(); i++)
             {
-                // ReSharper disable once SuspiciousTypeConversion.Global
                 var node = backNode.GetSubNode(i) as ISymbologyBackNode;
                 // The first node seen for a layer name wins and its subtree is walked; a later
                 // node with the same name is skipped along with its subtree, as is a node with no
@@ -112,8 +109,8 @@ namespace LANNOLOR.Welrilio.Symbology.BackNodeBase
                 if (node!=null && (node.MapLayerName != null && !_nodeSymbologyStyles.ContainsKey(node.MapLayerName)))
                 {
                     // A node without project data is still walked so its sub nodes can be cached.
-                    if (((IBackNode) node).BackNodeProjectData != null)
-                        _nodeSymbologyStyles.Add(node.MapLayerName,((IBackNode) node).BackNodeProjectData);
+                    if (node.BackNodeProjectData != null)
+                        _nodeSymbologyStyles.Add(node.MapLayerName,node.BackNodeProjectData);
                     _UpdateNodeGeoStyle(node);
                 }
             }

@@ -382,7 +382,7 @@ namespace LANNOLOR.Welrilio.Symbology.UserControls
                 string imageKey = nodeImage.GetHashCode().ToString(CultureInfo.InvariantCulture);
                 if (!_imageList.Images.ContainsKey(imageKey))
                 {
-                    _imageList.Images.Add(nodeImage.GetHashCode().ToString(CultureInfo.InvariantCulture), nodeImage);
+                    _imageList.Images.Add(imageKey, nodeImage);
                 }
                 node.ImageKey = imageKey;
                 node.SelectedImageKey = imageKey;

@@ -122,7 +122,6 @@ namespace LANNOLOR.Welrilio.Symbology.UserControls
         /// </summary>
         protected override ISymbologyUIControlData GetDataFromUI()
         {
-            ICustomLabelCollection customLabels = SymbologyProperty as ICustomLabelCollection;
             return base.GetDataFromUI();
         }
         #endregion
@@ -133,8 +132,7 @@ namespace LANNOLOR.Welrilio.Symbology.UserControls
         {
             // Returns null when the list is empty or no item is selected. Every caller checks for
             // this before touching a label.
-            CustomLabel currentLabel = bindingSourceCustomLabels.Current as CustomLabel;
-            return currentLabel;
+            return bindingSourceCustomLabels.Current as CustomLabel;
         }
 
         #endregion

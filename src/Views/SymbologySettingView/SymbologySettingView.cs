@@ -364,10 +364,9 @@ namespace LANNOLOR.Welrilio.Symbology.Views.SymbologySettingView
             // ArgumentException.
             if (e.Data is SymbologyGroupNodeBase)
             {
-                var symbologyGroupNode = e.Data as ISymbologyBackNode;
-                for (int i = 0; i < symbologyGroupNode.GetSubNodeCount(); i++)
+                for (int i = 0; i < e.Data.GetSubNodeCount(); i++)
                 {
-                    if (symbologyGroupNode.GetSubNode(i) is ISymbologyBackNode subNode)
+                    if (e.Data.GetSubNode(i) is ISymbologyBackNode subNode)
                     {
                         dic.Add(subNode.MapLayerName, subNode.BackNodeProjectData);
                         if (subNode == _presenter.ViewBackNode)
@@ -397,7 +396,7 @@ namespace LANNOLOR.Welrilio.Symbology.Views.SymbologySettingView
             if (_presenter.ViewBackNode != null)
             {
                 // Returns null when no node has been selected yet.
-                return (_presenter.ViewBackNode as IBackNode).NodeSectionName;
+                return _presenter.ViewBackNode.NodeSectionName;
             }
             return null;
         }

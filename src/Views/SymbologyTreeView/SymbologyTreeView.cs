@@ -143,7 +143,7 @@ namespace LANNOLOR.Welrilio.Symbology.Views.SymbologyTreeView
         /// <param name="changedBackNode"></param>
         public void UpdateTreeNode(ISymbologyBackNode changedBackNode)
         {
-            backNodeTreeViewSymbology.UpdateTreeNodeAfterDataChanged(changedBackNode);;
+            backNodeTreeViewSymbology.UpdateTreeNodeAfterDataChanged(changedBackNode);
         }
         #region ISymbologyTreeView Members
 
@@ -593,7 +593,6 @@ namespace LANNOLOR.Welrilio.Symbology.Views.SymbologyTreeView
         private void backNodeTreeViewSymbology_DragDrop(object sender, DragEventArgs e)
         {
             Point p = backNodeTreeViewSymbology.PointToClient(new Point(e.X, e.Y));
-            TreeViewHitTestInfo hit = backNodeTreeViewSymbology.HitTest(p);
             TreeNode dest = backNodeTreeViewSymbology.GetNodeAt(p);
 
             TreeNode draggedNode = ((TreeNode)e.Data.GetData(typeof(TreeNode)));
@@ -606,7 +605,7 @@ namespace LANNOLOR.Welrilio.Symbology.Views.SymbologyTreeView
                     sourceBackNode != null && 
                     dest.Parent == draggedNode.Parent)
                 {//only allow sibling to move
-                    _presenter.UpdateListBackNode(sourceBackNode, ListNodeChangedAction.SelfDefinedPlace, new object[] { (IBackNode)dest.Tag });
+                    _presenter.UpdateListBackNode(sourceBackNode, ListNodeChangedAction.SelfDefinedPlace, new object[] { destBackNode });
                     backNodeTreeViewSymbology.SelectedBackNode = sourceBackNode;
                 }
             }
@@ -946,19 +945,13 @@ namespace LANNOLOR.Welrilio.Symbology.Views.SymbologyTreeView
         }
         /// <summary>
         /// Builds a 10-character DBF field name from the last ten characters of the full field
-        /// name, used when the first-ten-character truncation collides with an earlier field. The
-        /// first six assignments are overwritten by the tail copy, so only the last ten characters
-        /// survive. Example: "PipeDiameterMax" (15 chars) becomes "iameterMax". A key shorter than
+        /// name, used when the first-ten-character truncation collides with an earlier field. Example: "PipeDiameterMax" (15 chars) becomes "iameterMax". A key shorter than
         /// ten characters throws here, but callers only pass names longer than ten.
         /// </summary>
         private string _AdjustKey(string key)
         {
             var keyChars=key.ToCharArray();
             var adjustedChars=new char[10];
-            adjustedChars[0] = keyChars[0];
-            adjustedChars[1] = keyChars[1];
-            adjustedChars[2] = keyChars[2];
-            adjustedChars[3] = adjustedChars[4] = adjustedChars[5] = 'x';
             adjustedChars[0] = keyChars[key.Length-10];
             adjustedChars[1] = keyChars[key.Length - 9];
             adjustedChars[2] = keyChars[key.Length - 8];
@@ -1076,7 +1069,7 @@ namespace LANNOLOR.Welrilio.Symbology.Views.SymbologyTreeView
                         var tablename = mapViewLayer.GetDbTableNameByLayerName(symbologyFeatureNode.MapLayerName);
                         if (tablename != null)
                         {
-                            ShapeFileType shapeFileType = getShapeFileType(symbologyFeatureNode.MapLayerName); ;
+                            ShapeFileType shapeFileType = getShapeFileType(symbologyFeatureNode.MapLayerName);
                             IDataTableContainer dataTableContainer = _presenter.WorkItem.Services.Get<IDataTableContainer>(true);
                             IMUTable table = dataTableContainer[tablename];
                             DbfColumn[] columns = _CreateColumnArray(table);
