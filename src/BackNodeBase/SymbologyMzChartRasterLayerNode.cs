@@ -92,7 +92,7 @@ namespace LANNOLOR.Welrilio.Symbology.BackNodeBase
 
         public override string NodeViewName
         {
-            get { return "SymbologySettingView"; }
+            get { return Constants.ViewNames.SymbologySettingViewName; }
         }
         #endregion
         #endregion

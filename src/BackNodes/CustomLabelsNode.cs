@@ -38,7 +38,7 @@ namespace LANNOLOR.Welrilio.Symbology.BackNodes
         }
         public override string NodeViewName
         {
-            get { return "SymbologySettingView"; }
+            get { return Constants.ViewNames.SymbologySettingViewName; }
         }
 
         #endregion

@@ -39,7 +39,7 @@ namespace LANNOLOR.Welrilio.Symbology.BackNodes
         }
         public override string NodeViewName
         {
-            get { return "SymbologySettingView"; }
+            get { return Constants.ViewNames.SymbologySettingViewName; }
         }
         #endregion
         

@@ -268,7 +268,7 @@ namespace LANNOLOR.Welrilio.Symbology.Views.SymbologySettingView
             if (e.PropertyName == "ShowSymbol" || e.PropertyName == "MapVisible")
             {
                 var ea = new DataEventArgs<ISymbologyBackNode>(_presenter.ViewBackNode);
-                _presenter.WorkItem.EventTopics["topic://SymbologyViewModule/SymbologySettingVisibileChanged"].Fire(this, ea, _presenter.WorkItem, PublicationScope.WorkItem);
+                _presenter.WorkItem.EventTopics[Constants.EventTopicNames.SymbologySettingVisibileChanged].Fire(this, ea, _presenter.WorkItem, PublicationScope.WorkItem);
             }
             else if (e.PropertyName == "Palette")
             {
@@ -323,7 +323,7 @@ namespace LANNOLOR.Welrilio.Symbology.Views.SymbologySettingView
         /// <summary>
         /// Subscribes to the event
         /// </summary>
-        [EventSubscription("topic://SymbologyViewModule/SymbologyTreeNodeVisibileChanged", ThreadOption.UserInterface)]
+        [EventSubscription(Constants.EventTopicNames.SymbologyTreeNodeVisibileChanged, ThreadOption.UserInterface)]
         public void OnSymbologyTreeNodeVisibileChanged(object sender, DataEventArgs<ISymbologyBackNode> e)
         {
             var projectSymbologyData = e.Data.BackNodeProjectData as IProjectSymbologyData;

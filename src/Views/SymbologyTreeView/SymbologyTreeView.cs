@@ -94,7 +94,7 @@ namespace LANNOLOR.Welrilio.Symbology.Views.SymbologyTreeView
                 backNodeTreeViewSymbology.UpdateNodeVisibilityRecursive(backNode);
                 // Listeners are told only after both the data and the tree reflect the new
                 // visibility.
-                _presenter.WorkItem.EventTopics["topic://SymbologyViewModule/SymbologyTreeNodeVisibileChanged"].Fire(this, new DataEventArgs<ISymbologyBackNode>(backNode), _presenter.WorkItem, PublicationScope.WorkItem);
+                _presenter.WorkItem.EventTopics[Constants.EventTopicNames.SymbologyTreeNodeVisibileChanged].Fire(this, new DataEventArgs<ISymbologyBackNode>(backNode), _presenter.WorkItem, PublicationScope.WorkItem);
             }
         }
 
@@ -781,7 +781,7 @@ namespace LANNOLOR.Welrilio.Symbology.Views.SymbologyTreeView
         /// reports TreeViewAction.Unknown, so AfterCheck ignores it and does not fire the event
         /// back.
         /// </summary>
-        [EventSubscription("topic://SymbologyViewModule/SymbologySettingVisibileChanged", ThreadOption.UserInterface)]
+        [EventSubscription(Constants.EventTopicNames.SymbologySettingVisibileChanged, ThreadOption.UserInterface)]
         public void OnSymbologySettingVisibileChanged(object sender, DataEventArgs<ISymbologyBackNode> e)
         {
             TreeNode node = _FindTreeNodeByData(backNodeTreeViewSymbology.Nodes, e.Data);
