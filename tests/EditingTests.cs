@@ -16,8 +16,8 @@ using Xunit;
 namespace Symbology.Tests
 {
     /// <summary>
-    /// J4-J7: a layer's visibility from the tree, and the editors of network layers, the
-    /// background map, custom labels and the legend, in the example host's shown window.
+    /// A layer's visibility from the tree, and the editors of network layers, the background map,
+    /// custom labels and the legend, in the example host's shown window.
     /// </summary>
     public class EditingTests : IDisposable
     {

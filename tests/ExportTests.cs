@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Symbology.Tests
 {
-    /// <summary>J12: a network layer exported to a shapefile from the tree's context menu.</summary>
+    /// <summary>A network layer exported to a shapefile from the tree's context menu.</summary>
     public class ExportTests
     {
         private readonly string _folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName;

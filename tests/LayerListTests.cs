@@ -16,8 +16,8 @@ using Xunit;
 namespace Symbology.Tests
 {
     /// <summary>
-    /// J8-J11, J13: layers added, removed, reordered and shown on the map, from the tree's
-    /// controls and from other modules through the data accessor.
+    /// Layers added, removed, reordered and shown on the map, from the tree's controls and from
+    /// other modules through the data accessor.
     /// </summary>
     public class LayerListTests
     {

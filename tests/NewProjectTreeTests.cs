@@ -13,7 +13,7 @@ using Xunit;
 namespace Symbology.Tests
 {
     /// <summary>
-    /// J2: a new project's symbology root builds the default layers.
+    /// A new project's symbology root builds the default layers.
     /// </summary>
     public class NewProjectTreeTests
     {

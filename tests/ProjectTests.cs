@@ -15,7 +15,7 @@ using Xunit;
 
 namespace Symbology.Tests
 {
-    /// <summary>J14-J16: a project closed, saved and opened again, its layout, and the WD root.</summary>
+    /// <summary>A project closed, saved and opened again, its layout, and the WD root.</summary>
     public class ProjectTests : IDisposable
     {
         private readonly Host _host = HostUi.Start(null);

@@ -17,8 +17,7 @@ using Xunit;
 namespace Symbology.Tests
 {
     /// <summary>
-    /// J1-J3: the module loaded, a new project shown and a layer selected, as the example host
-    /// does it.
+    /// The module loaded, a new project shown and a layer selected, as the example host does it.
     /// </summary>
     public class StartTests
     {
