@@ -63,36 +63,36 @@ namespace LANNOLOR.Welrilio.Symbology.BackNodes
                                           IsList = true
                                       };
                 }
-                var subNodesCountItem = NodeProjectData as Project2DOverlandLayersData;
-                if (subNodesCountItem != null)
+                var data = NodeProjectData as Project2DOverlandLayersData;
+                if (data != null)
                 {
-                    subNodesCountItem.SubnodeCount = Children.Count;
-                    subNodesCountItem.Visible = IsVisible;
-                    subNodesCountItem.LayerCatogary = LayerCatogary;
-                    subNodesCountItem.NodeKeyName = "Flooding2DOverlays";
-                    subNodesCountItem.NodeTitle = TreeNodeTitle;
+                    data.SubnodeCount = Children.Count;
+                    data.Visible = IsVisible;
+                    data.LayerCatogary = LayerCatogary;
+                    data.NodeKeyName = "Flooding2DOverlays";
+                    data.NodeTitle = TreeNodeTitle;
                 }
-                return subNodesCountItem;
+                return data;
             }
             // Assigning restores visibility, category and title, then appends one child per saved
             // subnode to the existing children, so assigning twice adds them twice.
             set
             {
                 NodeProjectData = value;
-                var subNodesCountItem = NodeProjectData as Project2DOverlandLayersData;
+                var data = NodeProjectData as Project2DOverlandLayersData;
 
-                if (subNodesCountItem != null)
+                if (data != null)
                 {
-                    IsVisible = subNodesCountItem.Visible;
-                    LayerCatogary = subNodesCountItem.LayerCatogary;
-                    TreeNodeTitle = subNodesCountItem.NodeTitle;
+                    IsVisible = data.Visible;
+                    LayerCatogary = data.LayerCatogary;
+                    TreeNodeTitle = data.NodeTitle;
                     // Each child is built from a section named after this node's section plus a
                     // 1-based index, e.g. a count of 3 gives sections "_1", "_2" and "_3" after
                     // the node's section name.
-                    if (subNodesCountItem.SubnodeCount > 0)
+                    if (data.SubnodeCount > 0)
                     {
                         var rootNode = RootBackNode as SymbologyRootNode;
-                        for (int i = 0; i < subNodesCountItem.SubnodeCount; i++)
+                        for (int i = 0; i < data.SubnodeCount; i++)
                         {
                             var sectionname = string.Format("{0}_{1}", NodeSectionName, i + 1);
                             Children.Add(rootNode.BuildSubnodeBySectionName(this, sectionname, null));

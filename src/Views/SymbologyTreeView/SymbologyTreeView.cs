@@ -550,12 +550,12 @@ namespace LANNOLOR.Welrilio.Symbology.Views.SymbologyTreeView
                     if (changedSubNodes[0].ParentNode != null && treeNodeCollection!=null)
                     {
                         if (otherInfo == null) return;
-                        var belowedNode = _FindTreeNodeByData(treeNodeCollection, otherInfo[0] as IBackNode);
-                        if (belowedNode == null) return;
+                        var targetNode = _FindTreeNodeByData(treeNodeCollection, otherInfo[0] as IBackNode);
+                        if (targetNode == null) return;
                         // The drop target's index is read before any removal. When a moved node
                         // sat above the target, removing it shifts the target up by one, so the
                         // node lands just after the target.
-                        int forInsertIndex = belowedNode.Index;
+                        int forInsertIndex = targetNode.Index;
 
                         foreach (var backNode in changedSubNodes)
                         {
@@ -716,17 +716,17 @@ namespace LANNOLOR.Welrilio.Symbology.Views.SymbologyTreeView
                             string dynamicKey = string.Format("{0}",Guid.NewGuid());
                             // The file is opened only to read its format; the image is then
                             // disposed, so the file is not kept locked.
-                            Image factImage = Image.FromFile(imageLayerSetting.FileName);
-                            ImageFormat factImageFormat = factImage.RawFormat;
-                            factImage.Dispose();
-                            var symbologyImageLayerNode = new SymbologyImageLayerNode(backNodeTreeViewSymbology.RootNode , imageLayerSetting.FileName , factImageFormat , dynamicKey)
+                            Image image = Image.FromFile(imageLayerSetting.FileName);
+                            ImageFormat imageFormat = image.RawFormat;
+                            image.Dispose();
+                            var symbologyImageLayerNode = new SymbologyImageLayerNode(backNodeTreeViewSymbology.RootNode , imageLayerSetting.FileName , imageFormat , dynamicKey)
                             {
                                 LayerCatogary = LayerCatogary.SystemImageLayer,
                                 BackNodeProjectData = new ProjectImageLayerSymbologyData()
                                 {
                                     Title = imageLayerSetting.Title,
                                     FileName = imageLayerSetting.FileName,
-                                    ImageFormat = factImageFormat,
+                                    ImageFormat = imageFormat,
                                     NodeKeyName = dynamicKey,
 
                                     UseWorldFile = imageLayerSetting.UseWorldFile,

@@ -163,7 +163,7 @@ namespace LANNOLOR.Welrilio.Symbology.Views.SymbologyTreeView
                         {
                             var dataAccessManager = _symDataAccessor as SymbologyDataAccessor;
 
-                            var layerStyles = new List<ISymbologyBackNode>();
+                            var layerNodes = new List<ISymbologyBackNode>();
 
                             // List entries that are not ISymbologyBackNode are skipped. The list
                             // is only read when the concrete SymbologyDataAccessor is available.
@@ -174,7 +174,7 @@ namespace LANNOLOR.Welrilio.Symbology.Views.SymbologyTreeView
                                     ISymbologyBackNode symbologyNode = obj as ISymbologyBackNode;
                                     if (symbologyNode != null)
                                     {
-                                        layerStyles.Add(symbologyNode);
+                                        layerNodes.Add(symbologyNode);
                                         // Dictionary.Add throws ArgumentException when two nodes
                                         // share a MapLayerName. This happens outside the try
                                         // below, so that exception reaches the caller instead of a
@@ -185,11 +185,11 @@ namespace LANNOLOR.Welrilio.Symbology.Views.SymbologyTreeView
                             }
                             else if (extInfo[0] is IBackNode)
                             {
-                                ISymbologyBackNode geoStyle = extInfo[0] as ISymbologyBackNode;
-                                layerStyles.Add(geoStyle);
-                                if (geoStyle != null)
+                                ISymbologyBackNode symbologyNode = extInfo[0] as ISymbologyBackNode;
+                                layerNodes.Add(symbologyNode);
+                                if (symbologyNode != null)
                                 {
-                                    projectDataDic.Add(geoStyle.MapLayerName, geoStyle.BackNodeProjectData);
+                                    projectDataDic.Add(symbologyNode.MapLayerName, symbologyNode.BackNodeProjectData);
                                 }
                             }
 
@@ -202,7 +202,7 @@ namespace LANNOLOR.Welrilio.Symbology.Views.SymbologyTreeView
                                 listbackNode.UpdateListBackNode(listbackNode.GetSubNodeCount(), action, extInfo);
 
                                 if (dataAccessManager != null)
-                                    layerStyles.ForEach(x => dataAccessManager.AddNodeToDictionary(x));
+                                    layerNodes.ForEach(x => dataAccessManager.AddNodeToDictionary(x));
                                 
                                 // The event goes out with global scope. Subscriber failures arrive
                                 // wrapped in an EventTopicException.
